@@ -1,0 +1,20 @@
+using UnityEngine;
+
+// A soul shard (Core_CoinControlSc.ShardPref): collected near the player for the shard objectives.
+public class Core_SoulShardSc : MonoBehaviour
+{
+    public float DropBehind = 1f;
+
+    void Update()
+    {
+        if (!GameInfo.SessionInProgress) return;
+        Vector3 d = GameInfo.PlayerT.position + new Vector3(0, 0.15f, 0) - transform.position;
+        if (d.magnitude < GameInfo.Coin_PickUpDistance)
+        {
+            PlayerPrefs.SetInt("Obj SoulShards", PlayerPrefs.GetInt("Obj SoulShards") + 1);
+            GameInfo.CoinControl.ReturnShard(gameObject);
+        }
+        else if (GameInfo.PlayerT.InverseTransformPoint(transform.position).z < -DropBehind)
+            GameInfo.CoinControl.ReturnShard(gameObject);
+    }
+}

@@ -1,0 +1,4 @@
+public enum CompareType
+{
+    COMPARE_GREATER
+}

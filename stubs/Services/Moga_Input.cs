@@ -1,0 +1,34 @@
+// Replacement for the MOGA gamepad plugin's Moga_Input: no MOGA controller is ever attached, so every read passes
+// through to UnityEngine.Input; registering a MOGA key or axis code only records the mapping (idempotent).
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Moga_Input : MonoBehaviour {
+	public static Dictionary<KeyCode, int> Keys = new Dictionary<KeyCode, int>();
+	public static Dictionary<string, int> Axes = new Dictionary<string, int>();
+
+	public static void RegisterInputKey(KeyCode key, int mogaKey){
+		Keys[key] = mogaKey;
+	}
+	public static void RegisterInputAxis(string axis, int mogaAxis){
+		Axes[axis] = mogaAxis;
+	}
+	public static float GetAxis(string axis){
+		return Input.GetAxis(axis);
+	}
+	public static float GetAxisRaw(string axis){
+		return Input.GetAxisRaw(axis);
+	}
+	public static bool GetKeyDown(KeyCode key){
+		return Input.GetKeyDown(key);
+	}
+	public static Vector3 acceleration {
+		get { return Input.acceleration; }
+	}
+	public static int touchCount {
+		get { return Input.touchCount; }
+	}
+	public static Touch GetTouch(int index){
+		return Input.GetTouch(index);
+	}
+}

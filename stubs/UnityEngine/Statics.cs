@@ -1,0 +1,87 @@
+// Plain stand-in for the Unity 4 API: static services (Time, Random, PlayerPrefs, Resources, Debug, Application, SystemInfo).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float deltaTime { get; internal set; }
+        public static float time { get { return (float)Engine.time; } }
+        public static float realtimeSinceStartup { get { return (float)Engine.realtime; } }
+        public static int frameCount { get { return Engine.frame; } }
+        public static float timeScale { get; set; } = 1;
+    }
+
+    public static class Random
+    {
+        static System.Random rng = new System.Random();
+        static int s;
+        public static int seed { get { return s; } set { s = value; rng = new System.Random(value); } }
+        public static float value { get { return (float)rng.NextDouble(); } }
+        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+        public static int Range(int min, int max) { return min < max ? min + rng.Next(max - min) : min; }
+    }
+
+    public static class PlayerPrefs
+    {
+        internal static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+        static T Get<T>(string key, T defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
+        public static int GetInt(string key) { return Get(key, 0); }
+        public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
+        public static float GetFloat(string key) { return Get(key, 0f); }
+        public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
+        public static string GetString(string key) { return Get(key, ""); }
+        public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
+        public static void SetInt(string key, int value) { prefs[key] = value; }
+        public static void SetFloat(string key, float value) { prefs[key] = value; }
+        public static void SetString(string key, string value) { prefs[key] = value; }
+        public static bool HasKey(string key) { return prefs.ContainsKey(key); }
+        public static void DeleteKey(string key) { prefs.Remove(key); }
+        public static void DeleteAll() { prefs.Clear(); }
+        public static void Save() { }
+    }
+
+    public static class Resources
+    {
+        internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        // A prefab asked for as a component type gives that component of the prefab, as in Unity.
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            Object a;
+            if (!assets.TryGetValue(path, out a)) return null;
+            if (systemTypeInstance.IsInstanceOfType(a)) return a;
+            GameObject go = a as GameObject ?? (a as Component)?.gameObject;
+            if (go == null) return null;
+            if (systemTypeInstance == typeof(GameObject)) return go;
+            return typeof(Component).IsAssignableFrom(systemTypeInstance) ? go.GetComponent(systemTypeInstance) : null;
+        }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+        public static void UnloadUnusedAssets() { }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Console.Out.WriteLine(message); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + message); }
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
+        public static void LogError(object message) { Console.Out.WriteLine("Error: " + message); }
+        public static void LogError(object message, Object context) { LogError(message); }
+        public static void LogException(Exception exception) { Engine.LogException(exception); }
+    }
+
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+    public static class Application
+    {
+        public static NetworkReachability internetReachability { get; set; }
+        public static int targetFrameRate { get; set; } = -1;
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier { get { return "standin-device-0001"; } }
+    }
+}
