@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class Moga_Input : MonoBehaviour {
-	public static Dictionary<KeyCode, int> Keys = new Dictionary<KeyCode, int>();
-	public static Dictionary<string, int> Axes = new Dictionary<string, int>();
+	static Dictionary<KeyCode, int> Keys = new Dictionary<KeyCode, int>();
+	static Dictionary<string, int> Axes = new Dictionary<string, int>();
 
 	public static void RegisterInputKey(KeyCode key, int mogaKey){
 		Keys[key] = mogaKey;

@@ -171,6 +171,8 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            foreach (GameObject go in objects) go.destroyed = true; // forgotten objects compare equal to null
+            foreach (Component c in components) c.destroyed = true;
             objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear();
             destroyQueue.Clear(); exceptions.Clear();
             building = true; time = 0; realtime = 0; frame = 0;

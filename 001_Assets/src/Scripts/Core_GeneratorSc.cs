@@ -18,7 +18,7 @@ public class Core_GeneratorSc : MonoBehaviour
     float NextPath;
     int Heading;
     int Straights;
-    int Lane = 2;
+    int Lane = 1;
     bool Active;
     Core_SesStatControlSc SST;
 
@@ -90,7 +90,8 @@ public class Core_GeneratorSc : MonoBehaviour
             NextPos = t.EndPos;
             NextPath += t.Length;
             if (fork) Fork = t;
-            if (Random.Range(0, 10) > 6) Lane = Random.Range(1, 5);
+            if (Random.Range(0, 10) > 6) Lane = Random.Range(0, 4);
+            if (Lane == 3) Lane = 4;
             GameInfo.CoinControl.ProcessTile(t, Lane);
         }
     }

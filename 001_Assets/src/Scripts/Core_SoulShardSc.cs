@@ -8,7 +8,8 @@ public class Core_SoulShardSc : MonoBehaviour
     void Update()
     {
         if (!GameInfo.SessionInProgress) return;
-        Vector3 d = GameInfo.PlayerT.position + new Vector3(0, 0.15f, 0) - transform.position;
+        Vector3 d = GameInfo.PlayerT.position - transform.position;
+        d.y = 0;
         if (d.magnitude < GameInfo.Coin_PickUpDistance)
         {
             PlayerPrefs.SetInt("Obj SoulShards", PlayerPrefs.GetInt("Obj SoulShards") + 1);
