@@ -25,7 +25,7 @@ public static class Program
 
     static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-    static void Run(string[] w)
+    public static void Run(string[] w)
     {
         switch (w[0] + (w.Length > 1 ? "" : "!"))
         {
@@ -74,7 +74,7 @@ public static class Program
     }
 
     // The n-th active object with that name.
-    static GameObject Find(string name, int n)
+    public static GameObject Find(string name, int n)
     {
         foreach (GameObject g in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
             if (g.name == name && --n == 0) return g;
