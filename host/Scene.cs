@@ -92,9 +92,11 @@ public static class Scene
         return g;
     }
 
-    public static void Build(string input)
+    // `saved`: what earlier launches left in PlayerPrefs, there before the scene awakes.
+    public static void Build(string input, Action saved = null)
     {
         EngineHost.Reset();
+        if (saved != null) saved();
         // the game's statics forget the last scene too
         foreach (FieldInfo f in typeof(GameInfo).GetFields()) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
         GameInfo.TimeFlow = 1;
@@ -222,7 +224,7 @@ public static class Scene
             string sku = (string)packs[i], unit = sku.StartsWith("gems") ? "Gems" : "Souls";
             InAppEntry e = new InAppEntry { ReferenceId = sku, AndroidReferenceId = sku, Value = (int)packs[i + 1], BonusString = (string)packs[i + 2],
                 Type = unit == "Gems" ? InAppType.Gems : InAppType.Souls, DisplayTexture = unit + "_" + (i / 4 % 3 + 1) };
-            e.Description = e.Value + " " + unit;
+            e.Description = unit + " " + e.Value; // the offers read it back as "Buy <value> <unit>"
             e.SubDescription = e.BonusString.Length > 0 ? e.BonusString + " " + unit + " free" : "A handful of " + unit.ToLower();
             ipc.PredefinedInAppList.Add(e);
             an.StoreListing.Add(new GoogleProductTemplate { SKU = sku, title = e.Description + " (Spirit Run)", description = e.SubDescription, price = (string)packs[i + 3] });

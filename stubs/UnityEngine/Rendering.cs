@@ -79,7 +79,8 @@ namespace UnityEngine
 
     public class TextMesh : Component
     {
-        public string text = "";
+        string _text = "";
+        public string text { get { return _text; } set { _text = value ?? ""; } } // Unity keeps null as ""
         public Color color = Color.white;
         public TextAnchor anchor;
     }

@@ -614,7 +614,7 @@ public class Menu_SubMenuSc : UnityEngine.MonoBehaviour
 		int num10 = 0;
 		int count = BtnsArray.Count;
 		int num11 = num10;
-		for (; ((int)num11 < (int)count); num11 += 1)
+		for (; ((int)num11 < (int)BtnsArray.Count); num11 += 1)
 		{
 			int i = num11;
 

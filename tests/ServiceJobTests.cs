@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Jobs 12-14 and 16-18 as a player meets them: level up, challenges across launches, shop, offerwall gems, game services, ads.
+public class ServiceJobTests
+{
+    static int Saved(string key) { return IntEnc.DeSerializeFromStr(key, 0).GetValue(); }
+    static bool Shown(string name) { return Play.Find(name) != null; }
+    static Dictionary<string, object> Prefs() { return (Dictionary<string, object>)typeof(PlayerPrefs).GetField("prefs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); }
+    static CommercialController Ads() { return Singleton<CommercialController>.Instance; }
+
+    // A run that ends at the first fork (at most 8 tiles on), the resurrection window skipped.
+    static void RunAndSkip() { Play.Do("tap StartBtn", "wait 10", "tap SkipBtn", "wait 3"); }
+
+    // Job 12: the three tutorial tasks done in a run: level-up menu, level 2 saved with its 5 gems, level 3's rituals shown.
+    [Fact]
+    public void AllTasksDoneInARunLevelsUp()
+    {
+        Play.Boot(() => { for (int i = 1; i <= 3; i++) PlayerPrefs.SetInt("Tut_" + i, 1); });
+        Play.Do("tap StartBtn", "wait 3", "tap Morph_Ok", "wait 10", "tap SkipBtn", "wait 3");   // the tutorial's morph splash first
+        Assert.True(Shown("LevelUpIndi"));
+        Assert.Equal(2, Saved("Player_Level"));
+        Assert.Equal(5, Saved("Player_Gems"));
+        Assert.Equal("Lv 3", Play.Text("LevelI_Next"));
+        Assert.Equal("1. Reach Mountain Lands", Play.Text("LevelI_Objective1_Task"));
+        Assert.Equal(0, Ads().InterstitialsAsked);          // no task left unfinished: no interstitial
+        Play.Do("tap StartBtn", "wait 1");
+        Assert.True(Shown("ScoreIndi") && !Shown("LevelUpIndi"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // Job 13: a run's challenge progress is saved at its end and comes back on the next launch.
+    [Fact]
+    public void ChallengeProgressComesBackOnTheNextLaunch()
+    {
+        Play.Boot(() => { PlayerPrefs.SetInt("KarnelSd", 1); ((IntEnc)2).SerializeStr("Player_Level"); });
+        RunAndSkip();
+        float score = Singleton<ChallengeController>.Instance.challenge.task2.counter;    // "Score 6000 Points", total
+        Assert.True(score > 0);
+        Dictionary<string, object> saved = new Dictionary<string, object>(Prefs());
+        Scene.Build("keyboard", () => { foreach (KeyValuePair<string, object> p in saved) Prefs()[p.Key] = p.Value; });
+        Play.Do("wait 2", "tap MainM_Level", "wait 2");
+        Assert.Equal((int)score + " / 6000", Play.Text("LevelI_Objective2_Count"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // Job 14: shop offline (5), store not ready (6), then the packs; unpaid fails, paid credits once.
+    [Fact]
+    public void ShopSellsStorePacks()
+    {
+        Play.Boot();
+        Core_InAppControlSc iac = Play.Get<Core_InAppControlSc>("InAppControl");
+        Play.Do("tap MainM_Shop", "wait 1");
+        Assert.True(Shown("Popup_5"));
+        Play.Do("tap CloseBtn", "wait 1", "network on");
+        while (!iac.connectionEstablished) Play.Do("wait 0.03");
+        Play.Do("tap MainM_Shop", "wait 1");                // the store listing is a frame away
+        Assert.True(Shown("Popup_6"));
+        Play.Do("tap CloseBtn", "wait 1", "tap MainM_Shop", "wait 1");
+        Assert.Equal("Souls Shop", Play.Text("SlideM_Header"));
+        Assert.Equal("$0.99", Play.Find("SlideM_Btn").transform.FindChild("BoostName").GetComponent<TextMesh>().text);
+        Play.Do("tap SlideM_Btn");
+        Assert.True(Shown("Popup_4"));
+        Play.Do("wait 1");                                  // unpaid by default
+        Assert.False(Shown("Popup_4") || Saved("Player_Gems") != 0);
+        Play.Get<AndroidNativeReciverJs>("InAppControl").PurchaseSucceeds = true;
+        Play.Do("tap SlideM_Btn", "wait 1");
+        Assert.Equal(50, Saved("Player_Gems"));
+        Play.Do("network off", "wait 5", "network on", "wait 5");     // the store lists owned packs again on reconnect
+        Assert.Equal(50, Saved("Player_Gems"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // Job 16: new lifetime offerwall credits become gems once, polled every 4 s outside a run.
+    [Fact]
+    public void OfferwallCreditsBecomeGemsOnce()
+    {
+        Play.Boot(() => Supersonic.Agent.TotalCredits = 30);
+        Play.Do("wait 5");
+        Assert.Equal(30, Saved("Player_Gems"));
+        Assert.Equal("30", Play.Text("MainM_Gems"));
+        Play.Do("wait 8", "tap StartBtn", "wait 1");
+        Supersonic.Agent.TotalCredits = 45;
+        Play.Do("wait 5");
+        Assert.Equal(30, Saved("Player_Gems"));              // credited once, and not during a run
+        Play.Do("wait 5", "tap SkipBtn", "wait 5");
+        Assert.Equal(45, Saved("Player_Gems"));
+        Assert.Equal(45, PlayerPrefs.GetInt("SS Gems"));
+    }
+
+    // Job 17: the game-service buttons need a connection; signed out they ask to sign in (15, 13), signed in they act.
+    [Fact]
+    public void GameServiceButtonsNeedSignIn()
+    {
+        Play.Boot();
+        Play.Do("tap MainM_Leaderboards", "wait 1");
+        Assert.False(Shown("Popup_15"));
+        Play.Do("network on", "wait 5");
+        foreach (string b in new[] { "MainM_Leaderboards", "MainM_Achievements", "MainM_GiftBox", "MainM_Quests", "MainM_Invite" })
+        {
+            Play.Do("tap " + b, "wait 1");
+            Assert.True(Shown("Popup_15"), b);
+            Play.Do("tap CloseBtn", "wait 1");
+        }
+        Play.Do("tap MainM_SignIn", "wait 1");
+        Assert.True(Shown("Popup_13"));
+        Play.Do("tap CloseBtn", "wait 1");
+        Play.Get<AndroidNativeReciverJs>("InAppControl").gameServiceSigned = true;
+        StringWriter log = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(log);
+        Play.Do("tap MainM_Leaderboards", "wait 1", "tap MainM_Quests", "wait 1", "tap MainM_SignIn", "wait 1");
+        Console.SetOut(stdout);
+        Assert.Contains("Play Games: leaderboards\nPlay Games: quests", log.ToString().Replace("\r", ""));
+        Assert.True(Shown("Popup_14"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // Job 18: banner after a run, hidden on continue; interstitial on a death with tasks left and on quitting a run.
+    [Fact]
+    public void AdsAfterRunsAndOnQuit()
+    {
+        Play.Boot();
+        RunAndSkip();
+        Assert.True(Ads().BannerShown);
+        Assert.Equal(1, Ads().InterstitialsAsked);
+        Play.Do("tap StartBtn", "wait 1");                  // continue: back to the main menu
+        Assert.False(Ads().BannerShown);
+        Play.Do("tap StartBtn", "wait 2", "tap PauseBtn", "wait 1", "tap Pause_Menu", "wait 1", "tap Confirm_Yes", "wait 3");
+        Assert.False(GameInfo.SessionInProgress || Ads().BannerShown);
+        Assert.Equal(2, Ads().InterstitialsAsked);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // Job 18: a rewarded video (CallRV) resurrects for free once a run; one not watched leaves the window open.
+    [Fact]
+    public void RewardedVideoResurrectsOncePerRun()
+    {
+        Play.Boot(() => Ads().RewardVideoAvailable = true);
+        Play.Do("tap StartBtn", "wait 10");
+        Menu_GuiRessurectSc res = Play.Get<Menu_GuiRessurectSc>("Gui_RessurectWindow");
+        Assert.True(Shown("RVBtn"));
+        Play.Do("tap RVBtn", "wait 1");
+        Assert.True(res.MenuActive && GameInfo.PlayerSc.Dead);
+        Ads().RewardVideoWatched = true;
+        Play.Do("tap RVBtn", "wait 0.5");
+        Assert.False(res.MenuActive || GameInfo.PlayerSc.Dead);
+        Assert.Equal(0, Play.Get<Core_SesStatControlSc>("SceneControl").Ressurections);
+        Play.Do("wait 3");                                  // back before the fork it missed: dies there again
+        Assert.True(res.MenuActive);
+        Assert.False(Shown("RVBtn"));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
