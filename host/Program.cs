@@ -87,15 +87,13 @@ public static class Program
         Vector2 d = dir == "left" ? new Vector2(-1, 0) : dir == "right" ? new Vector2(1, 0) : dir == "up" ? new Vector2(0, 1) : dir == "down" ? new Vector2(0, -1) : throw new ArgumentException("no direction " + dir);
         d *= Screen.dpi;
         Vector2 p = new Vector2(Screen.width / 2f, Screen.height / 2f);
-        Vector2 last = p;
         float[] part = { 0, 0.4f, 0.8f, 0.8f };
         for (int i = 0; i < part.Length; i++)
         {
             Vector2 q = p + d * part[i];
             TouchPhase ph = i == 0 ? TouchPhase.Began : i == part.Length - 1 ? TouchPhase.Ended : TouchPhase.Moved;
-            EngineHost.SetTouches(new Touch(0, q, q - last, ph));
+            EngineHost.SetTouches(new Touch(q, ph));
             EngineHost.Frame(Step);
-            last = q;
         }
         EngineHost.Frame(Step);
     }

@@ -113,7 +113,7 @@ public static class Scene
 
         // audio, singletons, services
         Sound snd = Add<Sound>("Sound", null);
-        Func<string, AudioSource> src = n => { AudioSource a = Add<AudioSource>(n, snd.transform); a.clip = new AudioClip { length = 60 }; return a; };
+        Func<string, AudioSource> src = n => { AudioSource a = Add<AudioSource>(n, snd.transform); a.clip = new AudioClip(); return a; };
         snd.MenuMusic = src("MenuMusic"); snd.RunMusic = src("RunMusic"); snd.InAppMini = src("InAppMini");
         snd.Loops = new AudioSource[] { src("WindLoop"), src("BoostLoop") };
         ChallengeController chc = Add<ChallengeController>("ChallengeController", null);
@@ -132,8 +132,7 @@ public static class Scene
         Core_CharacterControllerSc cc = Add<Core_CharacterControllerSc>("CharacterController", null);
         Transform pivot = Tr("CamPivot", cc.transform, 0, 0.35f, -0.6f);
         pivot.localEulerAngles = new Vector3(20, 0, 0);
-        Transform csc = Add<Core_CharacterSubSc>("CharacterSubController", null, 0, 0.1f, 0).transform;
-        Rd("CharacterModel", csc);
+        Add<Core_CharacterSubSc>("CharacterSubController", null, 0, 0.1f, 0);
         Core_PoolSc pool = Add<Core_PoolSc>("PoolControl", null);
         Func<string, bool, bool, Transform> tile = (n, pick, bird) =>
         {
@@ -158,8 +157,7 @@ public static class Scene
         coins.PickUpM = Add<Core_PickUpMasterSc>("PickUp", null);
         Add<Renderer>(Off(coins.PickUpM.gameObject));
         coins.CoinDispence_Distanse = 0.06f; coins.CoinDispence_RotSpeed = 180; coins.CoinDispence_CurveAffectRot = true;
-        coins.CoinDispence_LineChangeSpeed = 0.5f; coins.CoinDispence_SpinDifference = 15;
-        coins.CoinDispence_DefaultJump = Cv(0, 0, 0.5f, 0.1f, 1, 0);
+        coins.CoinDispence_SpinDifference = 15;
         coins.c_PatternLevel1 = new int[] { 1, 2, 1, 2, 2 };
         coins.c_PatternLevel2 = new int[] { 2, 3, 2, 3, 3 };
         BirdPoolSc birds = Add<BirdPoolSc>("BirdPool", null);
@@ -252,7 +250,6 @@ public static class Scene
         Transform camFix = Tr("CamFix", Tr("pyramid-camera-bone", camAnim.transform, 0, 0.3f, -1.2f));
         Add<TemoCam>(camFix.gameObject);
         Tr("MenuCamPivot", camFix).localEulerAngles = new Vector3(10, 0, 0);
-        Rd("Altar", mesh.transform);
         WaterFallAnimSc fall = Add<WaterFallAnimSc>("WaterFall", mesh.transform, 0, 0.5f, 2);
         Add<Renderer>(fall.gameObject);
         fall.Speed = 0.3f;
@@ -337,7 +334,7 @@ public static class Scene
         Tr("ArrayRoot", slide); Tr("ArrayLowPoint", slide, 0, -0.6f);
         sub.SliderBack = Go("SliderBack", slide, 1.3f);
         sub.SliderIndi = Rd("SliderIndi", sub.SliderBack.transform).transform;
-        sub.ArrayBounds = new Vector2(0, 0.6f); sub.ClampZone = new Vector2(-0.6f, 0.6f);
+        sub.ArrayBounds = new Vector2(0, 0.6f);
         sub.BackPlates = new Renderer[] { Rd("SlideM_Plate1", slide), Rd("SlideM_Plate2", slide) };
         sub.MenuHeader = Tx("SlideM_Header", slide, "", 0, 0.65f);
         sub.BtnMats = Texs("Btn_Use", "Btn_Remove", "Btn_Active");
@@ -381,7 +378,6 @@ public static class Scene
         for (int i = 0; i < 6; i++) li.PickUpStatusHolders[i] = Ticket("PickUpStatus_" + (i + 1), s1, -0.75f + 0.3f * i);
         GameObject reward = Ticket("RewardObj", null).gameObject;
         li.RewardObj = EngineHost.Prefab(reward);
-        li.DebugBtn = new Collider[0];
         li.characterNameInCharacterView = Tx("LevelI_CharName", lt, "", 0, 0.5f).transform;
         Tr("SounBtns", lt, 1.5f, 0.6f);
         sub.LevelIndi = Off(li.gameObject);

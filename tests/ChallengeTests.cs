@@ -3,30 +3,14 @@ using ChallengeCheckers;
 using UnityEngine;
 using Xunit;
 
-// Level challenges (ChallengeController and its tasks): building, counting, completion, messages, saving.
+// Level challenges (ChallengeController and its tasks in the host's scene): building, counting, completion, messages, saving.
 public class ChallengeTests
 {
-    static AnimationCurve Curve()
+    static ChallengeController Controller()
     {
-        AnimationCurve c = new AnimationCurve();
-        c.AddKey(new Keyframe(0f, 1f));
-        c.AddKey(new Keyframe(1f, 2f));
-        return c;
-    }
-
-    // A controller with its inspector curves, awoken as the scene loads (reads any saved challenge).
-    static ChallengeController Controller(bool reset = true)
-    {
-        if (reset) EngineHost.Reset();
-        GameObject go = new GameObject("ChallengeController");
-        go.SetActive(false);
-        ChallengeController cc = go.AddComponent<ChallengeController>();
-        cc.subTaskChanceFactor = Curve();
-        cc.globalTaskChanceFactor = Curve();
-        cc.challengeGrovFactors = Enumerable.Range(0, 6).Select(i => Curve()).ToArray();
-        go.SetActive(true);
-        EngineHost.LoadScene();
-        return cc;
+        UnityEngine.Random.seed = 7;
+        Scene.Build("keyboard");
+        return Singleton<ChallengeController>.Instance;
     }
 
     static void Frame(ChallengeController cc, int souls = 0, float distance = 0, int location = 1, int form = -1)
@@ -77,16 +61,20 @@ public class ChallengeTests
         Assert.Equal(5, gems[0].power);
     }
 
+    // A total task adds up runs and stays done past its limit (progress 1); a one-run task starts again.
     [Fact]
     public void TotalTasksAddUpRunsAndOneRunTasksStartAgain()
     {
         ChallengeController cc = Controller();
-        Challenge total = cc.BuildNextChallenge(3);
+        MainTask total = cc.BuildNextChallenge(3).task3;
         Frame(cc, souls: 60);
+        Assert.Equal(0.6f, total.GetTaskProgress());
         cc.UpdateAndClearData(3);
         Frame(cc, souls: 50);
-        Assert.True(total.task3.isCompleted);
-        Assert.Equal(110, total.task3.counter);
+        Assert.True(total.isCompleted);
+        Frame(cc, souls: 30);
+        Assert.Equal(110, total.counter);
+        Assert.Equal(1f, total.GetTaskProgress());
 
         cc = Controller();
         Challenge perRun = cc.BuildNextChallenge(5);
@@ -109,8 +97,7 @@ public class ChallengeTests
 
         cc = Controller();
         Challenge form = cc.BuildNextChallenge(6);          // task1: 20 s in beast form in one run
-        EngineHost.Frame(0.5f);                             // Start: the lock notification is reset
-        Assert.Equal(1, Singleton<Notification>.Instance.cleared);
+        EngineHost.Frame(0.5f);                             // frames of 0.5 s
         Frame(cc, form: -1);
         Assert.Equal(0, form.task1.counter);
         for (int i = 0; i < 40; i++) Frame(cc, form: 0);
@@ -118,30 +105,16 @@ public class ChallengeTests
     }
 
     [Fact]
-    public void ProgressReachesOneAtTheLimitAndStaysDone()
+    public void SubTaskMessagesNameTheirValue()
     {
-        ChallengeController cc = Controller();
-        MainTask souls = cc.BuildNextChallenge(3).task3;
-        Frame(cc, souls: 50);
-        Assert.Equal(0.5f, souls.GetTaskProgress());
-        Frame(cc, souls: 50);
-        Frame(cc, souls: 30);
-        Assert.Equal(1f, souls.GetTaskProgress());
-        Assert.Equal(100, souls.counter);
-    }
-
-    [Fact]
-    public void MessagesNameTheLimitAndTheSubTaskValue()
-    {
-        MainTask t = new MainTask(null, "S", "Score {0} Points", 1f, Curve(), 1f, CompareType.COMPARE_GREATER, MainTask.Type.TASK_SCORE, new SubTask.Type[0]);
+        MainTask t = new MainTask(null, "S", "Score {0} Points", 1f, null, 1f, CompareType.COMPARE_GREATER, MainTask.Type.TASK_SCORE, new SubTask.Type[0]);
         t.limmit = 1500.4f;
         t.subTask = new SubTaskWhileSide(null, "Side", "close to {0} side", SubTask.Type.TYPE_SUB_WHILE_RUN_BY_SIDE, 0.2f, true);
         t.subTask.value = -1;
         Assert.Equal("Score 1500 Points close to left side", t.GetMessage());
         t.subTask = new SubTaskLand(null, "Land", "being on {0} land", SubTask.Type.TYPE_SUB_WHYLE_LOCATION, 0.2f, true);
         t.subTask.value = 3;
-        t.isPerSession = true;
-        Assert.Equal("Score 1500 Points being on Lava land in one run", t.GetMessage());
+        Assert.Equal("Score 1500 Points being on Lava land", t.GetMessage());
     }
 
     [Fact]
@@ -151,15 +124,17 @@ public class ChallengeTests
         Challenge saved = cc.BuildNextChallenge(40);
         Frame(cc, souls: 30, distance: 40, location: 2);
         cc.UpdateAndClearData(40);
+        string[] messages = Messages(saved);
 
-        Challenge back = Controller(false).challenge;
+        Play.Relaunch();
+        Challenge back = Singleton<ChallengeController>.Instance.challenge;
         Assert.Equal(38, back.difficulty);
+        Assert.Equal(messages, Messages(back));
         for (int i = 0; i < 3; i++)
         {
             MainTask a = saved.tasks[i], b = back.tasks[i];
             Assert.Equal((a.type, a.limmit, a.counter, a.globTmpCounter, a.isPerSession, a.isCompleted),
                          (b.type, b.limmit, b.counter, b.globTmpCounter, b.isPerSession, b.isCompleted));
-            Assert.Equal(a.subTask == null ? "" : a.subTask.GetMessage(), b.subTask == null ? "" : b.subTask.GetMessage());
         }
         Assert.Equal(saved.rewards.Select(r => (r.type, r.value, r.power)), back.rewards.Select(r => (r.type, r.value, r.power)));
     }

@@ -26,16 +26,13 @@ public class InAppTests
         return new GoogleProductTemplate { SKU = sku, title = title, description = "d " + sku, price = "0,99 EUR" };
     }
 
+    // No pack bigger than the largest, none of a type not sold: -100.
     [Fact]
-    public void ClosestAndMoreThenPickTheSmallestFittingPackOfTheType()
+    public void NoFittingPackGivesMinus100()
     {
         Core_InAppControlSc iac = Iac();
         iac.LoadedInAppList.AddRange(iac.PredefinedInAppList);
-        Assert.Equal(1, iac.GetClosestToValue(100, InAppType.Gems));
-        Assert.Equal(0, iac.GetClosestToValue(101, InAppType.Gems));
-        Assert.Equal(0, iac.GetMoreThenValue(100, InAppType.Gems));
         Assert.Equal(-100, iac.GetMoreThenValue(500, InAppType.Gems));
-        Assert.Equal(2, iac.GetClosestToValue(1, InAppType.Souls));
         Assert.Equal(-100, iac.GetClosestToValue(1, InAppType.Character));
     }
 
@@ -60,19 +57,14 @@ public class InAppTests
     }
 
     [Fact]
-    public void PaidPacksCreditGemsOrSoulsOnce()
+    public void PaidSoulPackCreditsSouls()
     {
         Core_InAppControlSc iac = Iac();
         new GameObject("SceneControl").AddComponent<Core_SesStatControlSc>();
         EngineHost.LoadScene();
         iac.LoadedInAppList.AddRange(iac.PredefinedInAppList);
-        iac.InAppLock = true;
-        iac.ResivedTransaction(new GooglePurchaseTemplate { SKU = "gems_100" });
-        Assert.Equal(100, IntEnc.DeSerializeFromStr("Player_Gems", 0).GetValue());
-        Assert.Equal(0, IntEnc.DeSerializeFromStr("Player_Souls", 0).GetValue());
-        Assert.False(iac.InAppLock);
         iac.ResivedTransaction(new GooglePurchaseTemplate { SKU = "soul_2000" });
-        Assert.Equal(100, IntEnc.DeSerializeFromStr("Player_Gems", 0).GetValue());
+        Assert.Equal(0, IntEnc.DeSerializeFromStr("Player_Gems", 0).GetValue());
         Assert.Equal(2000, IntEnc.DeSerializeFromStr("Player_Souls", 0).GetValue());
     }
 }

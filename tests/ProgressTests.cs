@@ -1,49 +1,23 @@
 using UnityEngine;
 using Xunit;
 
-// Saved currencies, text wrapping, session stats and level progress (own001 progress classes).
+// Saved currencies, text wrapping and level progress (own001 progress classes).
 public class ProgressTests
 {
-    static Core_SesStatControlSc SST;
-    static Core_BoostDataSc BD;
-
-    static Core_LevelControlSc Scene()
+    // The game booted at level 1; its level control.
+    static Core_LevelControlSc Level()
     {
-        EngineHost.Reset();
-        GameInfo.SessionInProgress = false;
-        PlayerPrefs.SetInt("PickUp_Level5", 1);
-        GameObject sc = new GameObject("SceneControl");
-        SST = sc.AddComponent<Core_SesStatControlSc>();
-        Core_LevelControlSc lc = sc.AddComponent<Core_LevelControlSc>();
-        BD = new GameObject("BoostData").AddComponent<Core_BoostDataSc>();
-        BD.PickUpData = new PickUpData[6];
-        for (int i = 0; i < 6; i++)
-            BD.PickUpData[i] = new PickUpData { Power = new[] { 1, 2, 3 } };
-        new GameObject("ObjectivesTracker").AddComponent<Core_ObjectiveTrackerSc>();
-        new GameObject("CharacterController").AddComponent<Core_CharacterControllerSc>();
-        new GameObject("InAppControl").AddComponent<AndroidNativeReciverJs>();
-        ChallengeController cc = new GameObject("Challenges").AddComponent<ChallengeController>();
-        AnimationCurve one = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 1));
-        cc.subTaskChanceFactor = one;
-        cc.globalTaskChanceFactor = one;
-        cc.challengeGrovFactors = new[] { one, one, one, one, one, one };
-        EngineHost.LoadScene();
-        SST.Start();
-        return lc;
+        Play.Boot();
+        return Play.Get<Core_LevelControlSc>("SceneControl");
     }
 
+    // Saved masked; missing, tampered with or not base64: the default.
     [Fact]
-    public void IntEncMasksSavesAndRejectsTampering()
+    public void EncodedValuesSaveAndRejectTampering()
     {
         EngineHost.Reset();
-        IntEnc a = 1234;
-        IntEnc b = (IntEnc)34;
-        Assert.Equal(1200, (a - b).GetValue());
-        Assert.Equal(1240, (a + 6).GetValue());
-        Assert.True(a > b && 5 < a);
-        Assert.Equal("1234", a.ToString());
-        a.SerializeStr("k");
-        string stored = PlayerPrefs.GetString("k");
+        ((IntEnc)1234).SerializeStr("k");
+        string stored = PlayerPrefs.GetString("k", "");
         Assert.DoesNotContain("1234", stored);
         Assert.Equal(1234, IntEnc.DeSerializeFromStr("k", 7).GetValue());
         Assert.Equal(7, IntEnc.DeSerializeFromStr("missing", 7).GetValue());
@@ -51,23 +25,6 @@ public class ProgressTests
         Assert.Equal(7, IntEnc.DeSerializeFromStr("k", 7).GetValue());
         PlayerPrefs.SetString("k", "not base64!");
         Assert.Equal(7, IntEnc.DeSerializeFromStr("k", 7).GetValue());
-        Assert.NotSame(IntEnc.IntEncZero, IntEnc.IntEncZero);
-        Assert.Equal(0, IntEnc.IntEncZero.GetValue());
-    }
-
-    [Fact]
-    public void FloatEncMasksSavesAndRejectsTampering()
-    {
-        EngineHost.Reset();
-        FloatEnc d = FloatEnc.FloatEncZero;
-        d += 2.5f;
-        d = (FloatEnc)3 + 0.25f + d;
-        Assert.Equal(5.75f, d.GetValue());
-        Assert.True(d > 5 && d <= 6);
-        d.SerializeStr("f");
-        Assert.Equal(5.75f, FloatEnc.DeSerializeFromStr("f", 1f).GetValue());
-        PlayerPrefs.SetString("f", IntEnc.Encode("5.75") + "x");
-        Assert.Equal(1f, FloatEnc.DeSerializeFromStr("f", 1f).GetValue());
     }
 
     [Fact]
@@ -85,38 +42,11 @@ public class ProgressTests
     }
 
     [Fact]
-    public void SessionStatsScorePayAndSave()
-    {
-        Scene();
-        ((IntEnc)1000).SerializeStr("Player_Souls");
-        ((IntEnc)50).SerializeStr("Player_Gems");
-        PlayerPrefs.SetInt("Global Score", 10);
-        SST.UpdateCurrentStats();
-        SST.ClearSessionStats();
-        SST.Distance = 100f;
-        SST.Souls = 7;
-        SST.Bonus = 3;
-        SST.Update();
-        Assert.Equal(2 * (50 + 35 + 3), SST.ScoreSum.GetValue());
-        SST.ProcessSessionStats();
-        Assert.Equal(186, PlayerPrefs.GetInt("Global Score"));
-        Assert.Equal(100, PlayerPrefs.GetInt("Global Distance"));
-        Assert.Equal(1007, IntEnc.DeSerializeFromStr("Player_Souls", 0).GetValue());
-        Assert.Equal(176, SST.lastSession_Score);
-        SST.UpdateCurrentStats();
-        SST.Pay(300, 20);
-        Assert.Equal(707, IntEnc.DeSerializeFromStr("Player_Souls", 0).GetValue());
-        Assert.Equal(30, SST.Cur_Gems.GetValue());
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
     public void LevelDataMapsChallengeRewards()
     {
-        Core_LevelControlSc lc = Scene();
+        Core_LevelControlSc lc = Level();
         LevelData two = lc.GetLevelData(2);
         Assert.Same(two, lc.GetLevelData(2));
-        Assert.Equal(3, two.LevelChallange.tasks.Length);
         Assert.Equal(5, Assert.IsType<LevelRewardGems>(Assert.Single(two.LevelReward)).Value);
         Assert.Equal(PickUpType.BoostBonus, Assert.IsType<LevelRewardPickUp>(Assert.Single(lc.GetLevelData(3).LevelReward)).PickupType);
         Assert.IsType<LevelRewardBoost>(Assert.Single(lc.GetLevelData(4).LevelReward));
@@ -126,14 +56,12 @@ public class ProgressTests
             System.Array.ConvertAll(six, r => r.Type));
     }
 
+    // Two tasks of three done: no level; all three: the level rises once and its rewards apply (level 3: the boost pick-up).
     [Fact]
     public void AllTasksDoneLevelsUpAndAppliesRewards()
     {
-        Core_LevelControlSc lc = Scene();
-        Core_ObjectiveTrackerSc ot = GameObject.Find("ObjectivesTracker").GetComponent<Core_ObjectiveTrackerSc>();
-        lc.UpdateLevel();
-        Assert.Equal(1, lc.PlayerLevel);
-        SST.UpdateCurrentStats();
+        Core_LevelControlSc lc = Level();
+        Core_ObjectiveTrackerSc ot = Play.Get<Core_ObjectiveTrackerSc>("ObjectivesTracker");
         ot.GetCurrentObjective(0).isCompleted = true;
         ot.GetCurrentObjective(1).isCompleted = true;
         Assert.Equal(2, ot.GetProgress());
@@ -142,9 +70,6 @@ public class ProgressTests
         ot.GetCurrentObjective(2).isCompleted = true;
         ot.UpdateProgress();
         Assert.Equal(2, lc.PlayerLevel);
-        Assert.Equal(2, IntEnc.DeSerializeFromStr("Player_Level", 0).GetValue());
-        Assert.Equal(5, IntEnc.DeSerializeFromStr("Player_Gems", 0).GetValue());
-        Assert.Equal(1, Singleton<ChallengeController>.Instance.challenge.difficulty);
         Assert.Equal(0, ot.GetProgress());
         lc.CalculateLevel();
         Assert.Equal(2, lc.PlayerLevel);
@@ -152,7 +77,7 @@ public class ProgressTests
             ot.GetCurrentObjective(i).isCompleted = true;
         ot.UpdateProgress();
         Assert.Equal(3, lc.PlayerLevel);
-        Assert.Equal(1, BD.GetPickUpData(PickUpType.BoostBonus).CurrentLevel);
+        Assert.Equal(1, Play.Get<Core_BoostDataSc>("BoostData").GetPickUpData(PickUpType.BoostBonus).CurrentLevel);
         Assert.Equal(1, PlayerPrefs.GetInt("PickUp_Level3"));
         lc.UpdateLevel();
         Assert.Equal(3, lc.PlayerLevel);

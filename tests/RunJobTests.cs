@@ -94,20 +94,23 @@ public class RunJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 10: a missed fork opens the window (10 s timer, price resurrections + 1, "almost there" notes); a watched video
-    // resurrects once for free, then gems pay; short of gems the gems offer comes; the time-out ends the run.
+    // Job 10: a missed fork opens the window (10 s timer, price resurrections + 1, "almost there" notes); a video not watched
+    // leaves it open, a watched one resurrects once for free, then gems pay; short of gems the gems offer comes; the time-out ends the run.
     [Fact]
     public void DeathOffersVideoGemsAndOfferUntilTimeOut()
     {
         Start(3, 1, () => Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork);
         CommercialController ads = Singleton<CommercialController>.Instance;
-        ads.RewardVideoAvailable = ads.RewardVideoWatched = true;
+        ads.RewardVideoAvailable = true;
         while (SST.Distance < 550) Turns(1);
         Die();
         Assert.True(Window.MenuActive);
         Assert.Equal("9", Play.Text("RessTimer"));
         Assert.Equal("1", Play.Text("RessPrice"));
         Assert.Contains(Window.note_root.transform.Cast<Transform>(), n => n.GetComponent<TextMesh>().text == "Run 1000 Meters");
+        Play.Do("tap RVBtn", "wait 0.5");
+        Assert.True(Window.MenuActive && CC.Dead);
+        ads.RewardVideoWatched = true;
         Play.Do("tap RVBtn", "wait 0.5");
         Assert.False(CC.Dead);
         Assert.False(Window.MenuActive);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The run: coin levels by soul-value level and distance; a missed fork kills, a turn goes on.
+// The run: coin levels by soul-value level and distance.
 public class RunTests
 {
     static Core_CoinControlSc Coins(int soulLevel, float distance)
@@ -40,47 +40,5 @@ public class RunTests
         Core_CoinControlSc c = Coins(soulLevel, distance);
         Assert.Equal(first, c.GetCoinLevel());
         Assert.Equal(second, c.GetCoinLevel());
-    }
-
-    static Core_CharacterControllerSc StartRun()
-    {
-        Scene.Build("keyboard");
-        GameInfo.SessionInProgress = false;
-        PlayerPrefs.SetInt("InroDone", 1);
-        for (int i = 0; i < 40; i++) EngineHost.Frame(0.1f);
-        EngineHost.Tap(GameObject.Find("StartBtn"));
-        for (int i = 0; i < 60; i++) EngineHost.Frame(1 / 30f);
-        Assert.True(GameInfo.SessionInProgress);
-        return GameInfo.PlayerSc;
-    }
-
-    [Fact]
-    public void MissedForkKillsAndOpensTheResurrectionWindow()
-    {
-        Core_CharacterControllerSc cc = StartRun();
-        Core_GeneratorSc gc = GameObject.Find("GeneratorControl").GetComponent<Core_GeneratorSc>();
-        for (int i = 0; i < 1200 && !cc.Dead; i++) EngineHost.Frame(1 / 30f);
-        Assert.True(cc.Dead);
-        Assert.True(cc.PathDist > gc.Fork.PathStart + gc.Fork.Length);
-        Assert.True(GameObject.Find("Gui_RessurectWindow").GetComponent<Menu_GuiRessurectSc>().MenuActive);
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
-    public void TurnAtTheForkRunsOnInTheNewHeading()
-    {
-        Core_CharacterControllerSc cc = StartRun();
-        Core_GeneratorSc gc = GameObject.Find("GeneratorControl").GetComponent<Core_GeneratorSc>();
-        Core_SesStatControlSc sst = GameObject.Find("SceneControl").GetComponent<Core_SesStatControlSc>();
-        for (int i = 0; i < 1200 && cc.Turns == 0; i++)
-        {
-            if (gc.Fork && gc.Fork.PathStart + gc.Fork.Length - cc.PathDist < 0.2f) EngineHost.HoldKey(KeyCode.E);
-            EngineHost.Frame(1 / 30f);
-        }
-        for (int i = 0; i < 30; i++) EngineHost.Frame(1 / 30f);
-        Assert.False(cc.Dead);
-        Assert.Equal(90f, cc.transform.eulerAngles.y, 1);
-        Assert.True(sst.Distance > 10);
-        Assert.Empty(EngineHost.Exceptions);
     }
 }

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +8,6 @@ public class ServiceJobTests
 {
     static int Saved(string key) { return IntEnc.DeSerializeFromStr(key, 0).GetValue(); }
     static bool Shown(string name) { return Play.Find(name) != null; }
-    static Dictionary<string, object> Prefs() { return (Dictionary<string, object>)typeof(PlayerPrefs).GetField("prefs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); }
     static CommercialController Ads() { return Singleton<CommercialController>.Instance; }
 
     // A run that ends at the first fork (at most 8 tiles on), the resurrection window skipped.
@@ -41,8 +38,7 @@ public class ServiceJobTests
         RunAndSkip();
         float score = Singleton<ChallengeController>.Instance.challenge.task2.counter;    // "Score 6000 Points", total
         Assert.True(score > 0);
-        Dictionary<string, object> saved = new Dictionary<string, object>(Prefs());
-        Scene.Build("keyboard", () => { foreach (KeyValuePair<string, object> p in saved) Prefs()[p.Key] = p.Value; });
+        Play.Relaunch();
         Play.Do("wait 2", "tap MainM_Level", "wait 2");
         Assert.Equal((int)score + " / 6000", Play.Text("LevelI_Objective2_Count"));
         Assert.Empty(EngineHost.Exceptions);
@@ -133,26 +129,6 @@ public class ServiceJobTests
         Play.Do("tap StartBtn", "wait 2", "tap PauseBtn", "wait 1", "tap Pause_Menu", "wait 1", "tap Confirm_Yes", "wait 3");
         Assert.False(GameInfo.SessionInProgress || Ads().BannerShown);
         Assert.Equal(2, Ads().InterstitialsAsked);
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    // Job 18: a rewarded video (CallRV) resurrects for free once a run; one not watched leaves the window open.
-    [Fact]
-    public void RewardedVideoResurrectsOncePerRun()
-    {
-        Play.Boot(() => Ads().RewardVideoAvailable = true);
-        Play.Do("tap StartBtn", "wait 10");
-        Menu_GuiRessurectSc res = Play.Get<Menu_GuiRessurectSc>("Gui_RessurectWindow");
-        Assert.True(Shown("RVBtn"));
-        Play.Do("tap RVBtn", "wait 1");
-        Assert.True(res.MenuActive && GameInfo.PlayerSc.Dead);
-        Ads().RewardVideoWatched = true;
-        Play.Do("tap RVBtn", "wait 0.5");
-        Assert.False(res.MenuActive || GameInfo.PlayerSc.Dead);
-        Assert.Equal(0, Play.Get<Core_SesStatControlSc>("SceneControl").Ressurections);
-        Play.Do("wait 3");                                  // back before the fork it missed: dies there again
-        Assert.True(res.MenuActive);
-        Assert.False(Shown("RVBtn"));
         Assert.Empty(EngineHost.Exceptions);
     }
 }

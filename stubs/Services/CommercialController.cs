@@ -29,6 +29,5 @@ public class CommercialController : Singleton<CommercialController> {
 	}
 	public void ShowRewardVideo(System.Action<bool> onDone){
 		GameObject.Find("InAppControl").GetComponent<Core_InAppControlSc>().RVviewChange(RewardVideoWatched);
-		if (onDone != null) onDone(RewardVideoWatched);
 	}
 }

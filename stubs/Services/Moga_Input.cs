@@ -1,17 +1,11 @@
 // Replacement for the MOGA gamepad plugin's Moga_Input: no MOGA controller is ever attached, so every read passes
-// through to UnityEngine.Input; registering a MOGA key or axis code only records the mapping (idempotent).
-using System.Collections.Generic;
+// through to UnityEngine.Input and registering a MOGA key or axis code does nothing.
 using UnityEngine;
 
 public class Moga_Input : MonoBehaviour {
-	static Dictionary<KeyCode, int> Keys = new Dictionary<KeyCode, int>();
-	static Dictionary<string, int> Axes = new Dictionary<string, int>();
-
 	public static void RegisterInputKey(KeyCode key, int mogaKey){
-		Keys[key] = mogaKey;
 	}
 	public static void RegisterInputAxis(string axis, int mogaAxis){
-		Axes[axis] = mogaAxis;
 	}
 	public static float GetAxis(string axis){
 		return Input.GetAxis(axis);

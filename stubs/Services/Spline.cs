@@ -1,18 +1,18 @@
 // Replacement for the public path helper the game bundled (Spline.MoveOnPath, EasingType), written from its callers
-// in Core_CoinControlSc: the path is a smooth curve through pts, resolved into `smoothness` pieces spaced by the
-// easing; a call moves the point maxSpeed * Time.deltaTime along it, pathPos is the covered share of its length
-// (0..1), and rot faces the motion.
+// in Core_CoinControlSc: the path is a smooth curve through pts, resolved into `smoothness` pieces spaced by a sine
+// ease in and out (all three callers ask for that); a call moves the point maxSpeed * Time.deltaTime along it,
+// pathPos is the covered share of its length (0..1), and rot faces the motion.
 using UnityEngine;
 
-public enum EasingType { Linear, Sine }
+public enum EasingType { Sine }
 
 public static class Spline {
 	public static Vector3 MoveOnPath(Vector3[] pts, Vector3 cur, ref float pathPos, ref Quaternion rot, float maxSpeed, float smoothness, EasingType ease, bool easeIn, bool easeOut){
-		int n = Mathf.Max(1, (int)smoothness);
+		int n = (int)smoothness;
 		Vector3[] p = new Vector3[n + 1];
 		float[] len = new float[n + 1];
 		for (int i = 0; i <= n; i++){
-			p[i] = Curve(pts, Ease((float)i / n, ease, easeIn, easeOut));
+			p[i] = Curve(pts, (1 - Mathf.Cos((float)i / n * Mathf.PI)) / 2);
 			if (i > 0) len[i] = len[i - 1] + (p[i] - p[i - 1]).magnitude;
 		}
 		float d = Mathf.Min(len[n], Mathf.Clamp01(pathPos) * len[n] + maxSpeed * Time.deltaTime);
@@ -23,13 +23,6 @@ public static class Spline {
 		Vector3 next = piece > 0 ? p[k - 1] + (p[k] - p[k - 1]) * ((d - len[k - 1]) / piece) : p[k];
 		if (next != cur) rot = Quaternion.LookRotation(next - cur);
 		return next;
-	}
-
-	static float Ease(float t, EasingType ease, bool easeIn, bool easeOut){
-		if (ease == EasingType.Linear || (!easeIn && !easeOut)) return t;
-		if (easeIn && easeOut) return (1 - Mathf.Cos(t * Mathf.PI)) / 2;
-		if (easeIn) return 1 - Mathf.Cos(t * Mathf.PI / 2);
-		return Mathf.Sin(t * Mathf.PI / 2);
 	}
 
 	// Catmull-Rom curve through pts (ends repeated), u in 0..1 over the whole path.

@@ -24,7 +24,6 @@ namespace UnitySplitForce {
 
 	public class SFVariation {
 		public Dictionary<string, float> Goals = new Dictionary<string, float>();
-		public bool Ended;
 
 		public void trackQuantifiedGoal(string goal, float quantity){
 			float sum;
@@ -32,7 +31,6 @@ namespace UnitySplitForce {
 			Goals[goal] = sum + quantity;
 		}
 		public void endVariation(){
-			Ended = true;
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity 4 API: Animation (clips with a length that play out in time), AnimationCurve, Keyframe.
+// Plain stand-in for the Unity 4 API: Animation (named clips with a length; nothing is moved), AnimationCurve, Keyframe.
 using System;
 using System.Collections.Generic;
 
@@ -12,48 +12,19 @@ namespace UnityEngine
     [Serializable]
     public class AnimationState
     {
-        public string name;
-        public AnimationClip clip;
+        internal string name;
+        internal AnimationClip clip;
         public float speed = 1;
-        public float time;
-        public bool enabled;
-        public float length { get { return clip != null ? clip.length : 0; } }
+        public float length { get { return clip.length; } }
     }
 
     public class Animation : Behaviour
     {
         List<AnimationState> states = new List<AnimationState>();
 
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            states.RemoveAll(s => s.name == newName);
-            states.Add(new AnimationState { name = newName, clip = clip });
-        }
+        public void AddClip(AnimationClip clip, string newName) { states.Add(new AnimationState { name = newName, clip = clip }); }
         public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
-
-        public bool Play() { return states.Count > 0 && Play(states[0].name); }
-        public bool Play(string animation)
-        {
-            AnimationState st = this[animation];
-            if (st == null) return false;
-            foreach (AnimationState s in states) s.enabled = false;
-            st.enabled = true;
-            st.time = st.speed < 0 ? st.length : 0;
-            return true;
-        }
-        public void Stop() { foreach (AnimationState s in states) s.enabled = false; }
-        public bool isPlaying { get { return states.Exists(s => s.enabled); } }
-
-        // Advanced by the engine each frame (WrapMode.Once: a clip stops at its end).
-        internal void Tick(float dt)
-        {
-            foreach (AnimationState s in states)
-            {
-                if (!s.enabled) continue;
-                s.time += dt * s.speed;
-                if (s.time >= s.length || s.time < 0) s.enabled = false;
-            }
-        }
+        public bool Play(string animation) { return this[animation] != null; }
     }
 
     [Serializable]
@@ -71,23 +42,6 @@ namespace UnityEngine
     public class AnimationCurve
     {
         List<Keyframe> k = new List<Keyframe>();
-
-        public AnimationCurve(params Keyframe[] keys) { k.AddRange(keys); k.Sort((a, b) => a.time.CompareTo(b.time)); }
-        public AnimationCurve() { }
-
-        public Keyframe[] keys { get { return k.ToArray(); } set { k = new List<Keyframe>(value); } }
-        public int length { get { return k.Count; } }
-        public Keyframe this[int index] { get { return k[index]; } }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float t = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, t), new Keyframe(timeEnd, valueEnd, t, 0));
-        }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
 
         // Adds the key (not over an existing time) and gives it smooth tangents, as Unity's AddKey does.
         public int AddKey(Keyframe key)
@@ -118,7 +72,6 @@ namespace UnityEngine
             int i = 1;
             while (k[i].time < time) i++;
             Keyframe a = k[i - 1], b = k[i];
-            if (float.IsInfinity(a.outTangent) || float.IsInfinity(b.inTangent)) return a.value;
             float dt = b.time - a.time, s = (time - a.time) / dt, s2 = s * s, s3 = s2 * s;
             return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * dt * a.outTangent
                  + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * dt * b.inTangent;

@@ -5,24 +5,16 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
+        const float NearClipPlane = 0.3f; // Unity's default
         public bool orthographic;
         public float orthographicSize = 5;
         public float fieldOfView = 60;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000;
-        float fixedAspect;
-
-        public float aspect
-        {
-            get { return fixedAspect > 0 ? fixedAspect : Screen.width / (float)Screen.height; }
-            set { fixedAspect = value; }
-        }
 
         // Half extents of the view at distance z (camera space, +z forward).
         Vector2 Half(float z)
         {
             float h = orthographic ? orthographicSize : z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
-            return new Vector2(h * aspect, h);
+            return new Vector2(h * Screen.width / Screen.height, h);
         }
 
         public Vector3 WorldToViewportPoint(Vector3 p)
@@ -38,50 +30,36 @@ namespace UnityEngine
             Transform t = transform;
             return t.position + t.rotation * new Vector3((v.x - 0.5f) * 2 * h.x, (v.y - 0.5f) * 2 * h.y, v.z);
         }
-        public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
-        public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(ScreenToViewportPoint(s)); }
-        public Ray ViewportPointToRay(Vector3 v)
+        // From the near plane: along the view for an orthographic camera, else away from the eye.
+        public Ray ScreenPointToRay(Vector3 s)
         {
-            Vector3 o = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
-            return new Ray(o, orthographic ? transform.forward : o - transform.position);
+            Vector3 o = ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, NearClipPlane));
+            return new Ray(o, orthographic ? transform.rotation * Vector3.forward : o - transform.position);
         }
-        public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
     }
 
     public static class Screen
     {
-        public static int width { get; set; } = 800;
-        public static int height { get; set; } = 480;
-        public static float dpi { get; set; } = 160;
+        public static int width { get { return 800; } }
+        public static int height { get { return 480; } }
+        public static float dpi { get { return 160; } }
         public static int sleepTimeout { get; set; }
     }
 
     public struct Ray
     {
-        Vector3 o, d;
-        public Ray(Vector3 origin, Vector3 direction) { o = origin; d = direction.normalized; }
-        public Vector3 origin { get { return o; } set { o = value; } }
-        public Vector3 direction { get { return d; } set { d = value.normalized; } }
-        public Vector3 GetPoint(float distance) { return o + d * distance; }
+        internal Vector3 origin, direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
-    public struct RaycastHit
-    {
-        public Vector3 point;
-        public float distance;
-        public Collider collider;
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-    }
+    public struct RaycastHit { }
 
     public class Collider : Component
     {
         public bool enabled = true;
-        public Vector3 center;
         public Vector3 size = Vector3.one;
 
-        // The ray against the collider's box (center, size) in the transform's local space.
+        // The ray against the collider's box (centred, `size`) in the transform's local space.
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
         {
             hitInfo = default(RaycastHit);
@@ -89,20 +67,15 @@ namespace UnityEngine
             Vector3 o = transform.InverseTransformPoint(ray.origin);
             Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
             float tmin = 0, tmax = distance;
-            float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z };
-            float[] lo = { center.x - size.x / 2, center.y - size.y / 2, center.z - size.z / 2 };
-            float[] hi = { center.x + size.x / 2, center.y + size.y / 2, center.z + size.z / 2 };
+            float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, hs = { size.x / 2, size.y / 2, size.z / 2 };
             for (int i = 0; i < 3; i++)
             {
-                if (Math.Abs(ds[i]) < 1e-9f) { if (os[i] < lo[i] || os[i] > hi[i]) return false; continue; }
-                float a = (lo[i] - os[i]) / ds[i], b = (hi[i] - os[i]) / ds[i];
+                if (Math.Abs(ds[i]) < 1e-9f) { if (Math.Abs(os[i]) > hs[i]) return false; continue; }
+                float a = (-hs[i] - os[i]) / ds[i], b = (hs[i] - os[i]) / ds[i];
                 tmin = Math.Max(tmin, Math.Min(a, b));
                 tmax = Math.Min(tmax, Math.Max(a, b));
                 if (tmin > tmax) return false;
             }
-            hitInfo.distance = tmin;
-            hitInfo.point = ray.GetPoint(tmin);
-            hitInfo.collider = this;
             return true;
         }
     }

@@ -13,7 +13,7 @@ namespace UnityEngine
         internal static readonly List<Component> components = new List<Component>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
-        internal static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
+        internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
         internal static readonly List<Exception> exceptions = new List<Exception>();
         internal static bool building = true;
         internal static double time, realtime;
@@ -29,23 +29,16 @@ namespace UnityEngine
             Tuple<Type, string, bool> key = Tuple.Create(type, name, withArg);
             MethodInfo found;
             if (methods.TryGetValue(key, out found)) return found;
-            MethodInfo fallback = null;
-            for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            for (Type t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(Flags))
-                {
-                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
-                    int n = m.GetParameters().Length;
-                    if (n == (withArg ? 1 : 0)) { found = m; break; }
-                    if (withArg && n == 0 && fallback == null) fallback = m;
-                }
-            return methods[key] = found ?? fallback;
+                    if (m.Name == name && m.GetParameters().Length == (withArg ? 1 : 0)) { found = m; break; }
+            return methods[key] = found;
         }
 
         internal static object Call(object target, MethodInfo m, object arg)
         {
             try { return m.Invoke(target, m.GetParameters().Length == 1 ? new object[] { arg } : null); }
             catch (TargetInvocationException e) { LogException(e.InnerException); }
-            catch (ArgumentException e) { LogException(e); }
             return null;
         }
 
@@ -72,11 +65,10 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToArray()) AwakeTree(child.gameObject);
         }
 
-        // SendMessage/BroadcastMessage: every script on the (active) object, and on its active children for Broadcast.
-        internal static void Send(GameObject go, string name, object value, bool hasValue, bool broadcast)
+        // BroadcastMessage: every script on the (active) object and on its active children.
+        internal static void Broadcast(GameObject go, string name, object value, bool hasValue)
         {
-            if (!Deliver(go, name, value, hasValue, broadcast))
-                Debug.LogError((broadcast ? "BroadcastMessage " : "SendMessage ") + name + " has no receiver!");
+            if (!Deliver(go, name, value, hasValue, true)) Debug.LogError("BroadcastMessage " + name + " has no receiver!");
         }
 
         internal static bool Deliver(GameObject go, string name, object value, bool hasValue, bool broadcast)
@@ -134,7 +126,7 @@ namespace UnityEngine
             {
                 if (Object.IsNull(inv.owner)) { invokes.Remove(inv); continue; }
                 if (time + Eps < inv.at) continue;
-                if (inv.rate < 0) invokes.Remove(inv); else inv.at += inv.rate;
+                inv.at += inv.rate;
                 MethodInfo m = FindMethod(inv.owner.GetType(), inv.method, false);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
                 else Call(inv.owner, m, null);
@@ -143,30 +135,20 @@ namespace UnityEngine
 
         internal static void ApplyDestroy()
         {
-            foreach (KeyValuePair<Object, double> kv in destroyQueue.ToArray())
-                if (time + Eps >= kv.Value) { destroyQueue.Remove(kv); Kill(kv.Key); }
+            foreach (GameObject go in destroyQueue.ToArray()) Kill(go);
+            destroyQueue.Clear();
         }
 
-        static void Kill(Object o)
+        // The object, its components and its children go.
+        static void Kill(GameObject go)
         {
-            if (o.destroyed) return;
-            GameObject go = o as GameObject;
-            Component comp = o as Component;
-            if (go != null)
-            {
-                foreach (Transform child in go.transform.children.ToArray()) Kill(child.gameObject);
-                foreach (Component c in go.components) { c.destroyed = true; components.Remove(c); }
-                Transform p = go.transform.parent;
-                if (p != null) p.children.Remove(go.transform);
-                objects.Remove(go);
-            }
-            else if (comp != null && !(comp is Transform))
-            {
-                comp.go.components.Remove(comp);
-                components.Remove(comp);
-            }
-            else if (comp != null) return;
-            o.destroyed = true;
+            if (go.destroyed) return;
+            foreach (Transform child in go.transform.children.ToArray()) Kill(child.gameObject);
+            foreach (Component c in go.components) { c.destroyed = true; components.Remove(c); }
+            Transform p = go.transform.parent;
+            if (p != null) p.children.Remove(go.transform);
+            objects.Remove(go);
+            go.destroyed = true;
         }
 
         internal static void Reset()

@@ -19,8 +19,6 @@ namespace UnityEngine
             Resources.assets.Clear();
             Time.deltaTime = 0;
             Time.timeScale = 1;
-            Screen.width = 800;
-            Screen.height = 480;
             Application.internetReachability = NetworkReachability.NotReachable;
         }
 
@@ -56,29 +54,21 @@ namespace UnityEngine
             foreach (GameObject go in taps.ToArray())
                 if (Tappable(go)) Engine.Deliver(go, "OnMouseDown", null, false, false);
             taps.Clear();
-            Run(all, "Update");
+            foreach (Component c in all)
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (!Live(mb) || !mb.started) continue;
+                MethodInfo m = Engine.FindMethod(mb.GetType(), "Update", false);
+                if (m != null) Engine.Call(mb, m, null);
+            }
             Engine.StepCoroutines();
             Engine.StepInvokes();
-            foreach (Component c in all)
-                if (c is Animation && !c.destroyed && ((Animation)c).enabled && c.gameObject.activeInHierarchy) ((Animation)c).Tick(Time.deltaTime);
-            Run(all, "LateUpdate");
             Engine.ApplyDestroy();
         }
 
         static bool Live(MonoBehaviour mb)
         {
             return mb != null && !mb.destroyed && !mb.gameObject.isAsset && mb.enabled && mb.gameObject.activeInHierarchy;
-        }
-
-        static void Run(Component[] all, string message)
-        {
-            foreach (Component c in all)
-            {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (!Live(mb) || !mb.started) continue;
-                MethodInfo m = Engine.FindMethod(mb.GetType(), message, false);
-                if (m != null) Engine.Call(mb, m, null);
-            }
         }
 
         // A tap on the object's collider: OnMouseDown to its scripts inside the next frame, before Update.
@@ -99,11 +89,10 @@ namespace UnityEngine
         public static void SetTouches(params Touch[] t) { Input.nextTouches = t; }
         public static void SetAxis(string name, float v) { Input.axes[name] = v; }
         public static void SetAcceleration(Vector3 a) { Input.accel = a; }
-        public static void SetMouse(Vector3 pos, bool button) { Input.mousePos = pos; Input.nextMouse = button; }
 
         public static void RegisterResource(string path, Object asset)
         {
-            GameObject go = asset as GameObject ?? (asset as Component)?.gameObject;
+            GameObject go = asset as GameObject;
             if (go != null) Prefab(go);
             Resources.assets[path] = asset;
         }

@@ -22,14 +22,10 @@ namespace UnityEngine
         public Transform transform { get { return tr; } }
         public GameObject gameObject { get { return this; } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public Animation animation { get { return GetComponent<Animation>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
         public bool activeSelf { get { return self; } }
         public bool activeInHierarchy { get { return self && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+        public bool active { get { return activeInHierarchy; } }
         public void SetActive(bool value)
         {
             self = value;
@@ -56,10 +52,7 @@ namespace UnityEngine
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public void SendMessage(string methodName) { Engine.Send(this, methodName, null, false, false); }
-        public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true, false); }
-        public void BroadcastMessage(string methodName) { Engine.Send(this, methodName, null, false, true); }
-        public void BroadcastMessage(string methodName, object value) { Engine.Send(this, methodName, value, true, true); }
+        public void BroadcastMessage(string methodName, object value) { Engine.Broadcast(this, methodName, value, true); }
 
         public static GameObject Find(string name)
         {
@@ -75,23 +68,18 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
-        public Camera camera { get { return go.camera; } }
-        public Renderer renderer { get { return go.renderer; } }
-        public Collider collider { get { return go.collider; } }
-        public Animation animation { get { return go.animation; } }
-        public AudioSource audio { get { return go.audio; } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
 
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { go.BroadcastMessage(methodName, value); }
+        public void BroadcastMessage(string methodName) { Engine.Broadcast(go, methodName, null, false); }
     }
 
     public class Behaviour : Component
     {
-        bool on = true;
-        public bool enabled { get { return on; } set { on = value; } }
+        public bool enabled { get; set; } = true;
     }
 }

@@ -1,5 +1,4 @@
-// Plain stand-in for the Unity 4 API: MonoBehaviour, coroutines (Coroutine, WaitForSeconds) and Invoke.
-using System;
+// Plain stand-in for the Unity 4 API: MonoBehaviour, coroutines (Coroutine, WaitForSeconds) and InvokeRepeating.
 using System.Collections;
 
 namespace UnityEngine
@@ -21,24 +20,14 @@ namespace UnityEngine
             return c;
         }
         public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Engine.coroutines) if (c.owner == (object)this) c.done = true;
-        }
 
-        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Engine.time + time, rate = repeatRate });
         }
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == (object)this); }
-        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
-
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -48,7 +37,7 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }

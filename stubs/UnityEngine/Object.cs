@@ -24,45 +24,29 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
+        // A GameObject, or a component (its GameObject is cloned and the clone's component returned).
         public static Object Instantiate(Object original)
         {
-            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject go = original as GameObject;
-            Component c = original as Component;
-            if (go == null && c == null)
-            {
-                Object copy = original is Material ? new Material((Material)original) : (Object)original.MemberwiseClone();
-                copy.objName = original.objName + " (Clone)";
-                return copy;
-            }
-            if (go == null) go = c.gameObject;
-            Dictionary<Object, Object> map = Cloner.Clone(go);
-            return map[original];
+            return Cloner.Clone(original as GameObject ?? ((Component)original).gameObject)[original];
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             Object clone = Instantiate(original);
-            GameObject go = clone as GameObject ?? (clone as Component)?.gameObject;
-            if (go != null) { go.transform.position = position; go.transform.rotation = rotation; }
+            Transform t = ((Component)clone).transform;
+            t.position = position;
+            t.rotation = rotation;
             return clone;
         }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0); }
-        public static void Destroy(Object obj, float t)
-        {
-            if (IsNull(obj)) return;
-            Engine.destroyQueue.Add(new KeyValuePair<Object, double>(obj, Engine.time + t));
-        }
+        // At the end of the frame; the game only destroys GameObjects.
+        public static void Destroy(Object obj) { Engine.destroyQueue.Add((GameObject)obj); }
 
         public static Object FindObjectOfType(Type type)
         {
             Object[] all = FindObjectsOfType(type);
             return all.Length > 0 ? all[0] : null;
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         public static Object[] FindObjectsOfType(Type type)
         {

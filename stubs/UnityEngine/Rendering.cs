@@ -20,7 +20,6 @@ namespace UnityEngine
             }
             set { shared = value; own = true; }
         }
-        public Material sharedMaterial { get { return shared; } set { shared = value; own = false; } }
     }
 
     public class SpriteRenderer : Renderer
@@ -48,24 +47,18 @@ namespace UnityEngine
         }
 
         public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0; }
         public void SetColor(string name, Color value) { colors[name] = value; }
         public Color GetColor(string name) { Color v; return colors.TryGetValue(name, out v) ? v : Color.white; }
         public void SetTexture(string name, Texture value) { textures[name] = value; }
         public Texture GetTexture(string name) { Texture v; return textures.TryGetValue(name, out v) ? v : null; }
         public void SetTextureOffset(string name, Vector2 offset) { offsets[name] = offset; }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
     }
 
-    public class Texture : Object
-    {
-        public int width, height;
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { } // a blank placeholder: no pixels are kept
     }
 
     public class Mesh : Object { }
@@ -75,7 +68,7 @@ namespace UnityEngine
         public Mesh mesh;
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, MiddleLeft = 3, LowerLeft = 6 }
 
     public class TextMesh : Component
     {
@@ -85,14 +78,11 @@ namespace UnityEngine
         public TextAnchor anchor;
     }
 
-    public class GUIText : Behaviour
-    {
-        public string text = "";
-    }
+    public class GUIText : Behaviour { }
 
     public static class RenderSettings
     {
         public static float fogStartDistance { get; set; }
-        public static float fogEndDistance { get; set; } = 300;
+        public static float fogEndDistance { get; set; }
     }
 }

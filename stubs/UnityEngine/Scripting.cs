@@ -6,13 +6,8 @@ namespace UnityScript.Lang
 {
     public static class UnityRuntimeServices
     {
-        public static IEnumerator GetEnumerator(object obj)
-        {
-            if (obj == null) return new object[0].GetEnumerator();
-            IEnumerator e = obj as IEnumerator;
-            return e ?? ((IEnumerable)obj).GetEnumerator();
-        }
-        public static void Update(IEnumerator e, object newValue) { }
+        public static IEnumerator GetEnumerator(object obj) { return ((IEnumerable)obj).GetEnumerator(); }
+        public static void Update(IEnumerator e, object newValue) { } // only Boo's list enumerators take the new value
     }
 }
 
@@ -22,14 +17,10 @@ namespace Boo.Lang.Runtime
     {
         public static object Coerce(object value, Type toType)
         {
-            if (value == null || toType.IsInstanceOfType(value)) return value;
+            if (toType.IsInstanceOfType(value)) return value;
             return Convert.ChangeType(value, toType);
         }
-        public static bool EqualityOperator(object lhs, object rhs)
-        {
-            if (lhs == null || rhs == null) return lhs == rhs || (lhs ?? rhs) is UnityEngine.Object && !(UnityEngine.Object)(lhs ?? rhs);
-            return lhs.Equals(rhs);
-        }
+        public static bool EqualityOperator(object lhs, object rhs) { return Equals(lhs, rhs); }
         public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
     }
 }

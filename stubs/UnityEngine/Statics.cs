@@ -16,11 +16,9 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        static int s;
-        public static int seed { get { return s; } set { s = value; rng = new System.Random(value); } }
-        public static float value { get { return (float)rng.NextDouble(); } }
+        public static int seed { set { rng = new System.Random(value); } }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-        public static int Range(int min, int max) { return min < max ? min + rng.Next(max - min) : min; }
+        public static int Range(int min, int max) { return min + rng.Next(max - min); }
     }
 
     public static class PlayerPrefs
@@ -30,15 +28,11 @@ namespace UnityEngine
         public static int GetInt(string key) { return Get(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
         public static float GetFloat(string key) { return Get(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-        public static string GetString(string key) { return Get(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public static void SetInt(string key, int value) { prefs[key] = value; }
         public static void SetFloat(string key, float value) { prefs[key] = value; }
         public static void SetString(string key, string value) { prefs[key] = value; }
         public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { prefs.Remove(key); }
-        public static void DeleteAll() { prefs.Clear(); }
         public static void Save() { }
     }
 
@@ -50,26 +44,16 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             Object a;
-            if (!assets.TryGetValue(path, out a)) return null;
-            if (systemTypeInstance.IsInstanceOfType(a)) return a;
-            GameObject go = a as GameObject ?? (a as Component)?.gameObject;
-            if (go == null) return null;
-            if (systemTypeInstance == typeof(GameObject)) return go;
-            return typeof(Component).IsAssignableFrom(systemTypeInstance) ? go.GetComponent(systemTypeInstance) : null;
+            if (!assets.TryGetValue(path, out a) || systemTypeInstance.IsInstanceOfType(a)) return a;
+            return ((GameObject)a).GetComponent(systemTypeInstance);
         }
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static void UnloadUnusedAssets() { }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.Out.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.Out.WriteLine("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception exception) { Engine.LogException(exception); }
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
@@ -77,7 +61,7 @@ namespace UnityEngine
     public static class Application
     {
         public static NetworkReachability internetReachability { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
+        public static int targetFrameRate { get; set; }
     }
 
     public static class SystemInfo

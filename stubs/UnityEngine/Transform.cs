@@ -30,9 +30,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return par == null ? lscale : Vector3.Scale(par.lossyScale, lscale); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Transform parent
         {
@@ -53,18 +50,11 @@ namespace UnityEngine
         // Attach without touching the local pose (used when cloning).
         internal void Attach(Transform p) { par = p; p.children.Add(this); }
 
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public Transform FindChild(string name)
         {
             foreach (Transform c in children) if (c.name == name) return c;
             return null;
-        }
-        public Transform Find(string path)
-        {
-            Transform t = this;
-            foreach (string part in path.Split('/')) { t = t.FindChild(part); if (t == null) return null; }
-            return t;
         }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
@@ -80,10 +70,7 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(lrot) * (p - lpos);
             return new Vector3(v.x / lscale.x, v.y / lscale.y, v.z / lscale.z);
         }
-        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-        public void Translate(Vector3 translation) { position += TransformDirection(translation); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+        public void Translate(Vector3 translation) { position += rotation * translation; }
     }
 }

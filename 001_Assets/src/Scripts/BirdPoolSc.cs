@@ -1,17 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Birds perched on tiles (TileInfo.BirdPos) that fly up as the runner comes near.
+// Birds perched on tiles (TileInfo.BirdPos): one is asked for every BirdRate seconds of a run.
 public class BirdPoolSc : MonoBehaviour
 {
     public Transform BirdPref;
     public float BirdRate = 15f;
-    public float FlyDistance = 0.6f;
-    public float FlySpeed = 1.5f;
     public int PendingBirds;
     List<Transform> Pool = new List<Transform>();
     List<Transform> Perched = new List<Transform>();
-    List<Transform> Flying = new List<Transform>();
     float Timer;
 
     public void FetchBird(Tile tile)
@@ -26,16 +23,12 @@ public class BirdPoolSc : MonoBehaviour
 
     public void ReturnAllBirds()
     {
-        foreach (Transform b in Perched) Return(b);
-        foreach (Transform b in Flying) Return(b);
+        foreach (Transform b in Perched)
+        {
+            b.gameObject.SetActive(false);
+            Pool.Add(b);
+        }
         Perched.Clear();
-        Flying.Clear();
-    }
-
-    void Return(Transform b)
-    {
-        b.gameObject.SetActive(false);
-        Pool.Add(b);
     }
 
     void Update()
@@ -43,13 +36,5 @@ public class BirdPoolSc : MonoBehaviour
         if (!GameInfo.SessionInProgress) return;
         Timer += Time.deltaTime;
         if (Timer > BirdRate) { Timer = 0; PendingBirds = 1; }
-        Vector3 p = GameInfo.PlayerT.position;
-        for (int i = Perched.Count - 1; i >= 0; i--)
-            if ((Perched[i].position - p).magnitude < FlyDistance) { Flying.Add(Perched[i]); Perched.RemoveAt(i); }
-        for (int i = Flying.Count - 1; i >= 0; i--)
-        {
-            Flying[i].position = Flying[i].position + new Vector3(0, FlySpeed * Time.deltaTime, 0);
-            if ((Flying[i].position - p).magnitude > FlyDistance * 5) { Return(Flying[i]); Flying.RemoveAt(i); }
-        }
     }
 }

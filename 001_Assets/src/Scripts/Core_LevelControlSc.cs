@@ -58,6 +58,8 @@ public class Core_LevelControlSc : MonoBehaviour
     }
 
     // Levels up when all three tasks of the next level are done: rewards apply, the next challenge is built.
+    // It rises at the run's end (Core_ObjectiveTrackerSc.UpdateProgress), before the main menu compares levels to open
+    // the level-up menu; the call after the level-up animation (Menu_LevelIndiSc.AnimNextLevel) finds the new tasks open.
     public void CalculateLevel()
     {
         if (OT == null)

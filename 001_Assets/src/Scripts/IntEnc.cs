@@ -32,10 +32,6 @@ public class IntEnc
 
     public static implicit operator IntEnc(int v) { return new IntEnc(v); }
     public static implicit operator int(IntEnc e) { return e.GetValue(); }
-    public static IntEnc operator +(IntEnc a, IntEnc b) { return new IntEnc(a.GetValue() + b.GetValue()); }
-    public static IntEnc operator -(IntEnc a, IntEnc b) { return new IntEnc(a.GetValue() - b.GetValue()); }
-    public static IntEnc operator +(IntEnc a, int b) { return new IntEnc(a.GetValue() + b); }
-    public static IntEnc operator -(IntEnc a, int b) { return new IntEnc(a.GetValue() - b); }
 
     public void SerializeStr(string prefKey)
     {
@@ -50,13 +46,13 @@ public class IntEnc
     }
 
     // "text|checksum", XORed with the secret, as base64.
-    public static string Encode(string text)
+    static string Encode(string text)
     {
         return Convert.ToBase64String(Mix(Encoding.UTF8.GetBytes(text + "|" + Sum(text))));
     }
 
     // The text, or null when missing or tampered with.
-    public static string Decode(string stored)
+    static string Decode(string stored)
     {
         try
         {

@@ -24,6 +24,6 @@ public class PickUpData
 
     public int GetPower()
     {
-        return Power[Mathf.Clamp(CurrentLevel, 0, Power.Length - 1)];
+        return Power[Mathf.Min(CurrentLevel, Power.Length - 1)];
     }
 }

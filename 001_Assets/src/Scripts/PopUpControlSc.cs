@@ -12,14 +12,12 @@ public class PopUpControlSc : MonoBehaviour
 
 	public void CallPopUp(int id)
 	{
-		if (PopUpActive) PopUps[ActiveId].SetActive(false);
 		ActiveId = id;
 		PopUps[id].SetActive(true);
 		PopUpActive = true;
 		GameInfo.BtnBlock = true;
 		Transform btn = PopUps[id].transform.FindChild("CloseBtn");
 		CloseBtn = btn ? btn.GetComponent<Menu_BtnPopSc>() : null;
-		if (CloseBtn) CloseBtn.Active = false;
 	}
 
 	public IEnumerator ClosePopUp()

@@ -7,7 +7,7 @@ public static class SPlayerPrefs
 
     public static int GetInt(string key, int def)
     {
-        return PlayerPrefs.HasKey(Prefix + key) ? PlayerPrefs.GetInt(Prefix + key) : def;
+        return PlayerPrefs.GetInt(Prefix + key, def);
     }
 
     public static void SetInt(string key, int value)

@@ -25,13 +25,9 @@ public class Challenge
         task2 = t2;
         task3 = t3;
         tasks = new MainTask[] { t1, t2, t3 };
-        for (int i = 0; i < 3; i++)
-        {
-            if (tasks[i] == null) continue;
-            tasks[i].cell = i;
-            if (!tasks[i].isLimmitBuilded)
-                tasks[i].BuildLimmit(diff);
-        }
+        foreach (MainTask t in tasks)
+            if (t != null && !t.isLimmitBuilded)
+                t.BuildLimmit(diff);
     }
 
     public void UpdateTmpData()

@@ -27,7 +27,6 @@ public class MainTask
     }
 
     public int index = -1;
-    public string name;
     public string message;
     public float baseLimit;
     public AnimationCurve growFactor;
@@ -50,7 +49,6 @@ public class MainTask
 
     public MainTask(List<MainTask> list, string name, string message, float baseLimit, AnimationCurve growFactor, float chance, CompareType compare, Type type, SubTask.Type[] ignoredSubTasks)
     {
-        this.name = name;
         this.message = message;
         this.baseLimit = baseLimit;
         this.growFactor = growFactor;
@@ -69,7 +67,6 @@ public class MainTask
     public MainTask(MainTask other)
     {
         index = other.index;
-        name = other.name;
         message = other.message;
         baseLimit = other.baseLimit;
         growFactor = other.growFactor;
@@ -87,9 +84,8 @@ public class MainTask
     public void BuildLimmit(int diff)
     {
         float l = baseLimit * growFactor.Evaluate(diff / Challenge.LVL_TO_GROWFACTOR);
-        GameObject bd = GameObject.Find("BoostData");
-        if (isGrowByMultiplier && bd != null)
-            l *= bd.GetComponent<Core_BoostDataSc>().GetPickUpPower(5);
+        if (isGrowByMultiplier)
+            l *= GameObject.Find("BoostData").GetComponent<Core_BoostDataSc>().GetPickUpPower(5);
         if (subTask != null)
             l *= Math.Max(subTask.chance, subTaskFactor);
         limmit = Math.Max(1f, (float)Math.Round(l));

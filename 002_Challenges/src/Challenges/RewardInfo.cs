@@ -1,9 +1,8 @@
 public class RewardInfo
 {
-    // Same order as LevelRewardObject.ObjectType.
+    // Saved as int: keep the order.
     public enum Type
     {
-        REWARD_None,
         REWARD_BoostLevel,
         REWARD_PickUp,
         REWARD_Multiplier,

@@ -27,14 +27,12 @@ public class SubTask
     public Type type;
     public int minDifficulty = -1;
     public int maxDifficulty = -1;
-    public string name;
     public string message;
     public float chance;    // share of run time the condition holds
     public bool hasValue;
 
     public SubTask(List<SubTask> list, string name, string message, Type type, float chance, bool hasValue)
     {
-        this.name = name;
         this.message = message;
         this.type = type;
         this.chance = chance;

@@ -11,8 +11,7 @@ public class SubTaskCharacter : SubTask
 
     static Character[] Characters()
     {
-        GameObject go = GameObject.Find("CharacterReader");
-        return go == null ? new Character[0] : go.GetComponent<Core_CharacteReaderSc>().CharacterData;
+        return GameObject.Find("CharacterReader").GetComponent<Core_CharacteReaderSc>().CharacterData;
     }
 
     public override void MakeRandomValue(int diff)
@@ -22,7 +21,6 @@ public class SubTaskCharacter : SubTask
 
     protected override string ValueName()
     {
-        Character[] all = Characters();
-        return value < all.Length ? all[value].Name : value.ToString();
+        return Characters()[value].Name;
     }
 }
