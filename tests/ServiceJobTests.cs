@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.IO;
 using UnityEngine;
@@ -13,12 +14,17 @@ public class ServiceJobTests
     // A run that ends at the first fork (at most 8 tiles on), the resurrection window skipped.
     static void RunAndSkip() { Play.Do("tap StartBtn", "wait 10", "tap SkipBtn", "wait 3"); }
 
-    // Job 12: the three tutorial tasks done in a run: level-up menu, level 2 saved with its 5 gems, level 3's rituals shown.
+    // Job 12: the level 1 tutorial's three tasks done in a run (a jump, the souls it lays, the beast form after its splash;
+    // the invincible run key takes the forks): level-up menu, level 2 saved with its 5 gems, level 3's rituals shown.
     [Fact]
     public void AllTasksDoneInARunLevelsUp()
     {
-        Play.Boot(() => { for (int i = 1; i <= 3; i++) PlayerPrefs.SetInt("Tut_" + i, 1); });
-        Play.Do("tap StartBtn", "wait 3", "tap Morph_Ok", "wait 10", "tap SkipBtn", "wait 3");   // the tutorial's morph splash first
+        Play.Boot();
+        Play.Do("tap StartBtn", "wait 3", "key W", "key Alpha2", "wait 4", "key Alpha2", "wait 3");
+        Assert.Equal(new[] { 1, 1, 0 }, new[] { 1, 2, 3 }.Select(i => PlayerPrefs.GetInt("Tut_" + i)));
+        Play.Do("tap Morph_Ok", "key C", "wait 1");
+        Assert.Equal(1, PlayerPrefs.GetInt("Tut_3"));
+        Play.Do("wait 12", "tap SkipBtn", "wait 3");
         Assert.True(Shown("LevelUpIndi"));
         Assert.Equal(2, Saved("Player_Level"));
         Assert.Equal(5, Saved("Player_Gems"));

@@ -1,21 +1,25 @@
 using UnityEngine;
 
-// The level 1 tutorial: jump, slide and turn (saved as "Tut_1".."Tut_3"), then the morph splash.
+// The level 1 tutorial, one step after another ("Tut_1".."Tut_3"): dodge moves, souls to collect,
+// then the morph splash and the beast form.
 public class Core_TutorialControlSc : MonoBehaviour
 {
     public bool TutorialActive;
     public TutScript Step;
     public float StepDelay = 2f;
+    public int TutorialSouls = 30;
     float Timer;
+    bool StepShown;
     Core_SesStatControlSc SST;
 
     public void IniTutorial()
     {
         SST = (Core_SesStatControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_SesStatControlSc));
-        TutorialActive = true;
         Timer = 0;
+        StepShown = false;
         Step = TutScript.CompleteTut1;
-        while (Step < TutScript.Morph && PlayerPrefs.GetInt("Tut_" + (int)Step) == 1) Step++;
+        while (Step <= TutScript.CompleteTut3 && PlayerPrefs.GetInt("Tut_" + (int)Step) == 1) Step++;
+        TutorialActive = Step <= TutScript.CompleteTut3;
     }
 
     void Update()
@@ -24,17 +28,18 @@ public class Core_TutorialControlSc : MonoBehaviour
         if (!GameInfo.SessionInProgress) { TutorialActive = false; return; }
         Timer += Time.deltaTime;
         if (Timer < StepDelay) return;
-        if (Step == TutScript.Morph)
+        if (!StepShown)
         {
-            ((TempPauseBtn)FindObjectOfType(typeof(TempPauseBtn))).IniTutMorphSplash();
-            Step = TutScript.EndTutorial;
-            TutorialActive = false;
-            return;
+            StepShown = true;
+            if (Step == TutScript.CompleteTut2) GameInfo.CoinControl.CoinsForPlasement += TutorialSouls;
+            if (Step == TutScript.CompleteTut3) ((TempPauseBtn)FindObjectOfType(typeof(TempPauseBtn))).IniTutMorphSplash();
         }
-        bool done = Step == TutScript.CompleteTut1 ? SST.isJumping : Step == TutScript.CompleteTut2 ? SST.isSliding : GameInfo.PlayerSc.Turns > 0;
+        bool done = Step == TutScript.CompleteTut1 ? SST.isJumping || SST.isSliding : Step == TutScript.CompleteTut2 ? SST.Souls > 0 : SST.inForm;
         if (!done) return;
         PlayerPrefs.SetInt("Tut_" + (int)Step, 1);
         Step++;
         Timer = 0;
+        StepShown = false;
+        TutorialActive = Step <= TutScript.CompleteTut3;
     }
 }
