@@ -41,14 +41,13 @@ public class RunJobTests
     {
         Start(2, 0, () => PlayerPrefs.SetInt("PickUp_Level5", 2));
         Turns(4);
-        Assert.Equal(4, CC.Turns);
+        Assert.False(CC.Dead);
         int souls = SST.Souls;
         Assert.True(souls > 0);
         Assert.Equal(Mathf.FloorToInt(3 * (SST.Distance.GetValue() * 0.5f + souls * 5 + SST.Bonus)), SST.ScoreSum.GetValue());
         Assert.Equal(Math.Min(souls, 100), (int)Task(2).counter);
         ToFork();
         Play.Do("key Alpha1", "wait 0.5");
-        Assert.Equal(5, CC.Turns);
         Assert.Equal(1, SST.ShieldUse);
         Assert.Equal(0f, CC.Boost_Shield);
         Play.Do("key Alpha3", "key C");

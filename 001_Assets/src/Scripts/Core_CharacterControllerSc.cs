@@ -22,7 +22,6 @@ public class Core_CharacterControllerSc : MonoBehaviour
     public float FormLength = 8f;
     public int BoostCharges;
     public float PathDist;
-    public int Turns;
     float Speed, ZPos, JumpT, SlideT, FormT, SegStart;
     int Heading;
     Vector3 SegOrigin;
@@ -54,7 +53,7 @@ public class Core_CharacterControllerSc : MonoBehaviour
         Running = Dead = false;
         Boost_Magnet = Boost_InviRun = Boost_Shield = 0;
         PathDist = SegStart = ZPos = JumpT = SlideT = FormT = 0;
-        Heading = Turns = 0;
+        Heading = 0;
         SST.isJumping = SST.isSliding = SST.inForm = false;
     }
 
@@ -157,7 +156,6 @@ public class Core_CharacterControllerSc : MonoBehaviour
         SegStart = PathDist = fork.PathStart + fork.Length;
         Heading = (Heading + (dir == 1 ? 3 : 1)) % 4;
         GC.TakeFork(dir);
-        Turns++;
         SST.isTurn = true;
     }
 
