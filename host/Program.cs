@@ -6,12 +6,13 @@ using UnityEngine;
 public static class Program
 {
     const float Step = 1 / 30f;
-    const string Usage = "commands: tap NAME [N] | key KEY | swipe left|right|up|down | tilt X | axis NAME VALUE | network on|off | wait SECONDS | show";
+    const string Usage = "commands: tap [NAME [N]] | key KEY | swipe left|right|up|down | tilt X | axis NAME VALUE | network on|off | wait SECONDS | show";
 
     public static void Main(string[] args)
     {
-        int at = Array.IndexOf(args, "--input");
-        Scene.Build(at >= 0 && at + 1 < args.Length ? args[at + 1] : "keyboard");
+        string prefs = Arg(args, "--prefs"), seed = Arg(args, "--seed");
+        if (seed != null) UnityEngine.Random.seed = int.Parse(seed);
+        Scene.Build(Arg(args, "--input") ?? "keyboard", prefs == null ? (Action)null : () => EngineHost.PrefsFile(prefs));
         EngineHost.Frame(Step);
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -21,6 +22,13 @@ public static class Program
             try { Run(w); }
             catch (Exception e) { Console.WriteLine("? " + e.Message.TrimEnd('.') + ". " + Usage); }
         }
+        PlayerPrefs.Save(); // as Unity does on quit
+    }
+
+    static string Arg(string[] args, string name)
+    {
+        int at = Array.IndexOf(args, name);
+        return at >= 0 && at + 1 < args.Length ? args[at + 1] : null;
     }
 
     static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -39,8 +47,12 @@ public static class Program
                 EngineHost.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
                 EngineHost.Frame(Step);
                 break;
+            case "tap!":
+                Touch(Vector2.zero, 0, 0);
+                break;
             case "swipe":
-                Swipe(w[1]);
+                Vector2 d = w[1] == "left" ? new Vector2(-1, 0) : w[1] == "right" ? new Vector2(1, 0) : w[1] == "up" ? new Vector2(0, 1) : w[1] == "down" ? new Vector2(0, -1) : throw new ArgumentException("no direction " + w[1]);
+                Touch(d * Screen.dpi, 0, 0.4f, 0.8f, 0.8f);
                 break;
             case "tilt":
                 EngineHost.SetAcceleration(new Vector3(Num(w[1]), 0, 0));
@@ -81,13 +93,10 @@ public static class Program
         return null;
     }
 
-    // A finger that touches the middle of the screen and moves 0.8 inch over two frames, then lifts.
-    static void Swipe(string dir)
+    // A finger that touches the middle of the screen, is at those parts of `d` one frame each, and lifts at the last.
+    static void Touch(Vector2 d, params float[] part)
     {
-        Vector2 d = dir == "left" ? new Vector2(-1, 0) : dir == "right" ? new Vector2(1, 0) : dir == "up" ? new Vector2(0, 1) : dir == "down" ? new Vector2(0, -1) : throw new ArgumentException("no direction " + dir);
-        d *= Screen.dpi;
         Vector2 p = new Vector2(Screen.width / 2f, Screen.height / 2f);
-        float[] part = { 0, 0.4f, 0.8f, 0.8f };
         for (int i = 0; i < part.Length; i++)
         {
             Vector2 q = p + d * part[i];

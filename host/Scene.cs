@@ -202,7 +202,7 @@ public static class Scene
         cr.CharacterData = new Character[] {
             new Character { Name = "Fox", Bought = true, BoostPower = BoostPower.MagnetBoost, BoostSlots = 1 },
             new Character { Name = "Bear", BoostPower = BoostPower.ShieldBoost, BoostSlots = 2, PriceType = CharacterPriceType.Souls, Price = 5000 },
-            new Character { Name = "Owl", BoostPower = BoostPower.SoulBonus, BoostSlots = 2, PriceType = CharacterPriceType.Gems, Price = 40 },
+            new Character { Name = "Owl", BoostPower = BoostPower.SoulBonus, BoostSlots = 2, PriceType = CharacterPriceType.Gems, Price = 5 },
             new Character { Name = "Wolf", BoostPower = BoostPower.InviRunBoost, BoostSlots = 3, AndroidInAppRefrence = "char_wolf", InAppRefrence = "char_wolf" } };
         cr.CharTextures = Array.ConvertAll(cr.CharacterData, c => Tex("Avatar_" + c.Name));
 
@@ -254,16 +254,13 @@ public static class Scene
         Add<Renderer>(fall.gameObject);
         fall.Speed = 0.3f;
         EngineHost.RegisterResource("MenuMesh", mesh);
-        EngineHost.RegisterResource("Menu/BackPlate_Slide", Rd("BackPlate_Slide", null).gameObject);
-        EngineHost.RegisterResource("Menu/BackPlate", Rd("BackPlate", null).gameObject);
         Add<Renderer>(Add<AltarFxSc>("Fx_Altar", null, 0, 0.1f, 0).gameObject).enabled = false;
 
         // the main menu (Menu Camera): MenuRootEl 0 bottom, 1 upper, 2 bottom buttons, 3 top (LevelText), 4 top buttons, 5 left, 6 right
         GameObject mc = Go("MenuControl", null);
         Menu_MainSc mm = Add<Menu_MainSc>(mc);
         Menu_SubMenuSc sub = Add<Menu_SubMenuSc>(mc);
-        Menu_BackPlateConfigSc bpc = Add<Menu_BackPlateConfigSc>(mc);
-        bpc.BackSlideScale = 1; bpc.BackSlideMoveUp = 0.2f; bpc.BackSlideMoveDown = -0.2f; bpc.BackPlateScale = 1;
+        Add<Menu_BackPlateConfigSc>(mc);
         Add<Menu_StatMenuSc>(mc);
         string[] roots = { "MainM_Bottom", "MainM_Upper", "MainM_BottomBtns", "MainM_Top", "MainM_TopBtns", "MainM_Left", "MainM_Right" };
         float[] rootPos = { 0, -0.75f, 0, 0.85f, 0, -0.9f, 0, 0.7f, 0, 0.7f, -1.5f, 0, 1.5f, 0 };

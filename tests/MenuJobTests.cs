@@ -4,14 +4,12 @@ using Xunit;
 // Jobs 1-5 and 20: boot, migration, intro, choosing and buying characters, menu motion.
 public class MenuJobTests
 {
-    static void Save(string key, int value) { ((IntEnc)value).SerializeStr(key); }
     static string N(int v) { return v.ToString("n0"); }
-    static int Saved(string key) { return IntEnc.DeSerializeFromStr(key, -1).GetValue(); }
 
     static void Player(int souls, int gems, int level = 1)
     {
         PlayerPrefs.SetInt("KarnelSd", 1);
-        Save("Player_Souls", souls); Save("Player_Gems", gems); Save("Player_Level", level);
+        Play.Save("Player_Souls", souls); Play.Save("Player_Gems", gems); Play.Save("Player_Level", level);
     }
 
     // Job 1: boot on a later launch: counters, level, last character with its boost slots, menu music, no intro.
@@ -38,14 +36,14 @@ public class MenuJobTests
     public void FirstRunMovesLegacyCountersOnce()
     {
         Play.Boot(() => { PlayerPrefs.SetInt("Global Souls", 2000000); PlayerPrefs.SetInt("Global Gems", 250); PlayerPrefs.SetInt("lvl", 4); });
-        Assert.Equal(0, Saved("Player_Souls"));
-        Assert.Equal(250, Saved("Player_Gems"));
-        Assert.Equal(4, Saved("Player_Level"));
+        Assert.Equal(0, Play.Saved("Player_Souls"));
+        Assert.Equal(250, Play.Saved("Player_Gems"));
+        Assert.Equal(4, Play.Saved("Player_Level"));
         Assert.Equal("250", Play.Text("MainM_Gems"));
         Assert.Equal("Lv 4", Play.Text("LevelText"));
         PlayerPrefs.SetInt("Global Gems", 900);
         Play.Get<Menu_MainSc>("MenuControl").FirstRun();
-        Assert.Equal(250, Saved("Player_Gems"));
+        Assert.Equal(250, Play.Saved("Player_Gems"));
     }
 
     // Job 3: first launch: the intro blocks buttons, shows both captions, then removes itself and signs in.
@@ -97,11 +95,11 @@ public class MenuJobTests
         Core_CharacteReaderSc cr = Play.Get<Core_CharacteReaderSc>("CharacterReader");
         Play.Do("tap MainM_NextChar", "wait 1", "tap StartBtn", "wait 3");
         Assert.Equal(1, PlayerPrefs.GetInt("Char_Bear"));
-        Assert.Equal(1000, Saved("Player_Souls"));
+        Assert.Equal(1000, Play.Saved("Player_Souls"));
         Assert.Equal(N(1000), Play.Text("MainM_Souls"));
         Play.Do("tap MainM_NextChar", "wait 1", "tap StartBtn", "wait 2");
         Assert.True(cr.CharacterData[2].Bought);
-        Assert.Equal(10, Saved("Player_Gems"));
+        Assert.Equal(45, Play.Saved("Player_Gems"));
         Play.Do("tap MainM_NextChar", "wait 3", "tap StartBtn", "wait 2");
         Assert.False(cr.CharacterData[3].Bought);
         Assert.Equal(0, PlayerPrefs.GetInt("Char_Wolf"));

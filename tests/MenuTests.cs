@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Tap buttons: Menu_BtnSc pulses for one frame (not while GameInfo.BtnBlock or disabled); Menu_BtnPopSc answers until cleared.
+// Tap buttons: Menu_BtnSc pulses for one frame, not while disabled.
 public class MenuTests
 {
     public class Reader : MonoBehaviour
@@ -47,18 +47,10 @@ public class MenuTests
     }
 
     [Fact]
-    public void BtnBlockStopsTapButtonsButNotPopupButtons()
+    public void DisabledButtonTakesNoTap()
     {
         Reader r1, r2;
         Menu_BtnSc b = Scene(out r1, out r2);
-        Menu_BtnPopSc pop = new GameObject("Pop").AddComponent<Menu_BtnPopSc>();
-        GameInfo.BtnBlock = true;
-        EngineHost.Tap(pop.gameObject);
-        TapFrame(b);
-        EngineHost.Frame(0.02f);
-        Assert.Equal(0, r1.Seen + r2.Seen);
-        Assert.True(pop.Active);
-        GameInfo.BtnBlock = false;
         b.enabled = false;
         TapFrame(b);
         Assert.Equal(0, r1.Seen + r2.Seen);

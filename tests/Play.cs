@@ -1,6 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
+using System.IO;
 using UnityEngine;
 
 // The jobs as a player drives them: the scene as the host builds it, then the host's typed commands (host/Program.cs).
@@ -16,18 +15,23 @@ static class Play
         Do("wait 2");
     }
 
-    // The next launch: a fresh scene with what this one saved (the engine stand-in keeps PlayerPrefs in one dictionary).
+    // The next launch: what this one saved goes to a prefs file, and a fresh scene loads it as the host's --prefs does.
     public static void Relaunch()
     {
-        Dictionary<string, object> prefs = (Dictionary<string, object>)typeof(PlayerPrefs).GetField("prefs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        Dictionary<string, object> saved = new Dictionary<string, object>(prefs);
-        Scene.Build("keyboard", () => { foreach (KeyValuePair<string, object> p in saved) prefs[p.Key] = p.Value; });
+        string file = Path.Combine(Path.GetTempPath(), "spiritrun-tests.prefs");
+        File.Delete(file);
+        EngineHost.PrefsFile(file);
+        PlayerPrefs.Save();
+        Scene.Build("keyboard", () => EngineHost.PrefsFile(file));
     }
 
     public static void Do(params string[] commands)
     {
         foreach (string c in commands) Program.Run(c.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
     }
+
+    public static void Save(string key, int value) { ((IntEnc)value).SerializeStr(key); }
+    public static int Saved(string key) { return IntEnc.DeSerializeFromStr(key, -1).GetValue(); }
 
     public static GameObject Find(string name) { return Program.Find(name, 1); }
     public static T Get<T>(string name) where T : Component { return (T)Find(name).GetComponent(typeof(T)); }

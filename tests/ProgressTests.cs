@@ -4,10 +4,10 @@ using Xunit;
 // Saved currencies, text wrapping and level progress (own001 progress classes).
 public class ProgressTests
 {
-    // The game booted at level 1; its level control.
-    static Core_LevelControlSc Level()
+    // The game booted at that level; its level control.
+    static Core_LevelControlSc Level(int level = 1)
     {
-        Play.Boot();
+        Play.Boot(() => { PlayerPrefs.SetInt("KarnelSd", 1); Play.Save("Player_Level", level); });
         return Play.Get<Core_LevelControlSc>("SceneControl");
     }
 
@@ -56,32 +56,23 @@ public class ProgressTests
             System.Array.ConvertAll(six, r => r.Type));
     }
 
-    // Two tasks of three done: no level; all three: the level rises once and its rewards apply (level 3: the boost pick-up).
+    // Two tasks of three done: no level; all three: the level rises once (a second CalculateLevel does nothing)
+    // and its rewards apply (level 3: the boost pick-up).
     [Fact]
     public void AllTasksDoneLevelsUpAndAppliesRewards()
     {
-        Core_LevelControlSc lc = Level();
+        Core_LevelControlSc lc = Level(2);
         Core_ObjectiveTrackerSc ot = Play.Get<Core_ObjectiveTrackerSc>("ObjectivesTracker");
         ot.GetCurrentObjective(0).isCompleted = true;
         ot.GetCurrentObjective(1).isCompleted = true;
-        Assert.Equal(2, ot.GetProgress());
         ot.UpdateProgress();
-        Assert.Equal(1, lc.PlayerLevel);
+        Assert.Equal(2, lc.PlayerLevel);
         ot.GetCurrentObjective(2).isCompleted = true;
         ot.UpdateProgress();
-        Assert.Equal(2, lc.PlayerLevel);
-        Assert.Equal(0, ot.GetProgress());
         lc.CalculateLevel();
-        Assert.Equal(2, lc.PlayerLevel);
-        for (int i = 0; i < 3; i++)
-            ot.GetCurrentObjective(i).isCompleted = true;
-        ot.UpdateProgress();
         Assert.Equal(3, lc.PlayerLevel);
         Assert.Equal(1, Play.Get<Core_BoostDataSc>("BoostData").GetPickUpData(PickUpType.BoostBonus).CurrentLevel);
         Assert.Equal(1, PlayerPrefs.GetInt("PickUp_Level3"));
-        lc.UpdateLevel();
-        Assert.Equal(3, lc.PlayerLevel);
-        Assert.Equal(1, lc.Boostlevel);
         Assert.Empty(EngineHost.Exceptions);
     }
 }

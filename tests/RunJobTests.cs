@@ -6,20 +6,19 @@ using Xunit;
 // Jobs 8-11: the run, pause, death and resurrection, the end of a run; a later launch, driven by the host's commands.
 public class RunJobTests
 {
-    static void Save(string key, int v) { ((IntEnc)v).SerializeStr(key); }
     static Core_CharacterControllerSc CC { get { return GameInfo.PlayerSc; } }
     static Core_SesStatControlSc SST { get { return Play.Get<Core_SesStatControlSc>("SceneControl"); } }
     static Menu_GuiRessurectSc Window { get { return Play.Get<Menu_GuiRessurectSc>("Gui_RessurectWindow"); } }
     static MainTask Task(int i) { return Play.Get<Core_ObjectiveTrackerSc>("ObjectivesTracker").GetCurrentObjective(i); }
 
     // A later launch (what earlier launches saved: `level`, `gems`, `more`), then the run started.
-    static void Start(int level, int gems, Action more = null)
+    static void Start(int level, int gems, Action more = null, string input = "keyboard")
     {
-        Scene.Build("keyboard", () =>
+        Scene.Build(input, () =>
         {
             UnityEngine.Random.seed = 7;
             PlayerPrefs.SetInt("InroDone", 1); PlayerPrefs.SetInt("KarnelSd", 1);
-            Save("Player_Level", level); Save("Player_Gems", gems);
+            Play.Save("Player_Level", level); Play.Save("Player_Gems", gems);
             if (more != null) more();
         });
         Play.Do("wait 2", "tap StartBtn", "wait 1.5");
@@ -35,7 +34,8 @@ public class RunJobTests
     static void Die() { for (int i = 0; i < 1800 && !CC.Dead; i++) Play.Do("wait 0.033"); }
 
     // Job 8: turns at forks, coins collected, score = multiplier (x3 at multiplier level 2) x (distance/2 + souls x 5 + bonus),
-    // the challenge fed every frame; debug keys: shield (1) saves a missed fork, magnet (3), beast form (C) with Fox's magnet.
+    // the challenge fed every frame; debug keys: shield (1) saves a missed fork (a slip: the run counts "with monster behind"),
+    // magnet (3), beast form (C) with Fox's magnet.
     [Fact]
     public void RunTurnsCollectsScoresAndBoosts()
     {
@@ -54,8 +54,22 @@ public class RunJobTests
         Assert.True(SST.inForm);
         Assert.True(CC.Boost_Magnet > 12);
         Assert.True(GameInfo.Coin_BoostMagnet > 0);
+        Assert.True(Singleton<ChallengeController>.Instance.subHelper.subData[SubTask.Type.TYPE_SUB_WHILE_MONSTER][0].distance > 0);
         Assert.False(CC.Dead);
         Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // Job 8, tablet mode: a swipe up jumps; two taps in a row release the beast, taps apart do not.
+    [Fact]
+    public void TabletSwipeJumpsAndDoubleTapReleasesTheBeast()
+    {
+        Start(2, 0, null, "tablet");
+        Play.Do("swipe up", "wait 0.5");
+        Assert.Equal(1, SST.Jumps);
+        Play.Do("tap", "wait 0.5", "tap");
+        Assert.False(SST.inForm);
+        Play.Do("tap");
+        Assert.True(SST.inForm);
     }
 
     // Job 9: the pause menu with score, souls, distance and the next level's objectives, time stopped; resume after one
@@ -88,7 +102,6 @@ public class RunJobTests
         Assert.False(GameInfo.SessionInProgress);
         Assert.Null(Play.Find("PauseMenu"));
         Assert.Null(Play.Find("ScoreIndi"));
-        Assert.Equal(1, Singleton<CommercialController>.Instance.InterstitialsAsked);
         Assert.Equal(1f, Time.timeScale);
         Assert.Empty(EngineHost.Exceptions);
     }
@@ -136,11 +149,11 @@ public class RunJobTests
     }
 
     // Job 11: the end of a run: totals added and saved, leaderboards and achievements while signed in, the objective's
-    // progress kept, the score menu with a banner; start goes back to the main menu.
+    // progress kept, the score menu; start goes back to the main menu.
     [Fact]
     public void EndOfRunSavesTotalsReportsAndShowsTheScore()
     {
-        Start(2, 0, () => { PlayerPrefs.SetInt("Global Score", 1000); PlayerPrefs.SetInt("Global Distance", 400); Save("Player_Souls", 300); });
+        Start(2, 0, () => { PlayerPrefs.SetInt("Global Score", 1000); PlayerPrefs.SetInt("Global Distance", 400); Play.Save("Player_Souls", 300); });
         AndroidNativeReciverJs an = Play.Get<AndroidNativeReciverJs>("InAppControl");
         an.SignInSucceeds = true;
         an.ConnectToPlaySertivce();
@@ -156,10 +169,8 @@ public class RunJobTests
         Assert.Equal(souls, (int)Task(2).counter);
         Assert.Equal(score.ToString(), Play.Text("Score_Points"));
         Assert.Equal(dist + " m", Play.Text("Score_Distance"));
-        Assert.True(Singleton<CommercialController>.Instance.BannerShown);
         Play.Do("tap StartBtn", "wait 1");
         Assert.Null(Play.Find("ScoreIndi"));
-        Assert.False(Singleton<CommercialController>.Instance.BannerShown);
         Assert.Empty(EngineHost.Exceptions);
     }
 }

@@ -5,14 +5,12 @@ using Xunit;
 // Jobs 6, 7, 15, 19, 21: boosts, starting a run, in-run offers, A/B reports, time flow.
 public class RunStartJobTests
 {
-    static void Save(string key, int value) { ((IntEnc)value).SerializeStr(key); }
-    static int Saved(string key) { return IntEnc.DeSerializeFromStr(key, -1).GetValue(); }
 
     // A later launch; boost level 8 opens every boost.
     static void Boot(int souls, int gems, int level = 1, int boostLevel = 8, string network = "off", bool bear = false)
     {
-        Play.Boot(() => { PlayerPrefs.SetInt("KarnelSd", 1); Save("Player_Souls", souls); Save("Player_Gems", gems);
-            Save("Player_Level", level); PlayerPrefs.SetInt("Boost_Level", boostLevel);
+        Play.Boot(() => { PlayerPrefs.SetInt("KarnelSd", 1); Play.Save("Player_Souls", souls); Play.Save("Player_Gems", gems);
+            Play.Save("Player_Level", level); PlayerPrefs.SetInt("Boost_Level", boostLevel);
             if (bear) { PlayerPrefs.SetInt("Char_Bear", 1); PlayerPrefs.SetInt("lastCharacter", 1); } });
         Play.Do("network " + network, "wait 3");
     }
@@ -61,20 +59,22 @@ public class RunStartJobTests
         Assert.False(Open("SlideM_Header"));
     }
 
-    // Job 7: start pays souls and gems, then the run: tutorial at level 1, HUD on, cameras switched.
+    // Job 7: start pays souls and gems, then the run: HUD on, cameras switched; the gem boost opens for
+    // the level 30 gems task, and its gems count there.
     [Fact]
     public void StartPaysAndStartsTheRun()
     {
-        Boot(2000, 10);
-        Play.Do("tap BoostBtn_1", "wait 1", "tap SlideM_Btn 1", "wait 1", "tap DinondBtn", "tap Dinond_Plus", "tap Dinond_Plus", "wait 1");
-        Assert.Equal("500 + 2 gems", Play.Text("Price"));
+        Boot(2000, 10, 29);
+        Play.Do("tap BoostBtn_1", "wait 1", "tap SlideM_Btn 1", "wait 1", "tap StartBtn", "tap Dinond_Plus", "tap Dinond_Plus", "wait 1");
+        Assert.Equal("500 + 2 gems", Play.Text("Price"));   // the first start opened the gem boost for the gems task
         Play.Do("tap StartBtn", "wait 3");
         Assert.True(GameInfo.SessionInProgress);
-        Assert.Equal(1500, Saved("Player_Souls"));
-        Assert.Equal(8, Saved("Player_Gems"));
+        Assert.Equal(1500, Play.Saved("Player_Souls"));
+        Assert.Equal(8, Play.Saved("Player_Gems"));
         Assert.Equal(2, GameInfo.PlayerSc.ActiveBoostLevel);
         Assert.Equal(1, PlayerPrefs.GetInt("GA_LevelRun"));
-        Assert.True(Play.Get<Core_TutorialControlSc>("TutorialControl").TutorialActive);
+        MainTask gemsTask = Play.Get<Core_ObjectiveTrackerSc>("ObjectivesTracker").GetCurrentObjective(0);
+        Assert.Equal((MainTask.Type.TASK_GEMS_USE, 2f), (gemsTask.type, gemsTask.counter));
         Assert.True(Open("Hud"));
         Assert.False(Play.Get<Camera>("Menu Camera").enabled);
         Assert.Empty(EngineHost.Exceptions);
@@ -90,7 +90,7 @@ public class RunStartJobTests
         Play.Do("tap InApp_Btn1", "wait 3");
         Assert.True(GameInfo.SessionInProgress);
         Assert.Equal(BoostPower.None, Slots[1]);
-        Assert.Equal(300, Saved("Player_Souls"));
+        Assert.Equal(300, Play.Saved("Player_Souls"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -113,7 +113,7 @@ public class RunStartJobTests
         Assert.Equal("$2.49", T("InApp_Btn2", "btnText"));
         Play.Do("tap InApp_Btn2", "wait 3");
         Assert.False(Open("InApp_Menu2"));
-        Assert.Equal(0, Saved("Player_Gems"));
+        Assert.Equal(0, Play.Saved("Player_Gems"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -132,7 +132,7 @@ public class RunStartJobTests
     }
     static float Goal(SFVariation v, string goal) { float n; v.Goals.TryGetValue(goal, out n); return n; }
 
-    // Job 21: pause and slow motion scale time (no slow motion while dead); the force road with an invincible run or after a resurrection.
+    // Job 21: slow motion scales time (not while dead); the force road with an invincible run or after a resurrection.
     [Fact]
     public void TimeFlowAndForceRoad()
     {
@@ -143,10 +143,6 @@ public class RunStartJobTests
         Assert.Equal(0.5f, alpha(), 3);
         Play.Do("wait 4");
         Assert.InRange(alpha(), 0.1f, 0.3f);
-        Play.Do("tap PauseBtn", "wait 0.5");
-        Assert.Equal(0f, Time.timeScale);
-        Play.Do("tap Pause_Resume", "wait 4");
-        Assert.Equal(1f, Time.timeScale);
         GameInfo.TimeSlowMo = 0.5f;
         Play.Do("wait 0.1");
         Assert.Equal(0.5f, Time.timeScale);

@@ -7,7 +7,6 @@ using Xunit;
 // Jobs 12-14 and 16-18 as a player meets them: level up, challenges across launches, shop, offerwall gems, game services, ads.
 public class ServiceJobTests
 {
-    static int Saved(string key) { return IntEnc.DeSerializeFromStr(key, 0).GetValue(); }
     static bool Shown(string name) { return Play.Find(name) != null; }
     static CommercialController Ads() { return Singleton<CommercialController>.Instance; }
 
@@ -26,8 +25,8 @@ public class ServiceJobTests
         Assert.Equal(1, PlayerPrefs.GetInt("Tut_3"));
         Play.Do("wait 12", "tap SkipBtn", "wait 3");
         Assert.True(Shown("LevelUpIndi"));
-        Assert.Equal(2, Saved("Player_Level"));
-        Assert.Equal(5, Saved("Player_Gems"));
+        Assert.Equal(2, Play.Saved("Player_Level"));
+        Assert.Equal(5, Play.Saved("Player_Gems"));
         Assert.Equal("Lv 3", Play.Text("LevelI_Next"));
         Assert.Equal("1. Reach Mountain Lands", Play.Text("LevelI_Objective1_Task"));
         Assert.Equal(0, Ads().InterstitialsAsked);          // no task left unfinished: no interstitial
@@ -68,12 +67,12 @@ public class ServiceJobTests
         Play.Do("tap SlideM_Btn");
         Assert.True(Shown("Popup_4"));
         Play.Do("wait 1");                                  // unpaid by default
-        Assert.False(Shown("Popup_4") || Saved("Player_Gems") != 0);
+        Assert.False(Shown("Popup_4") || Play.Saved("Player_Gems") != 0);
         Play.Get<AndroidNativeReciverJs>("InAppControl").PurchaseSucceeds = true;
         Play.Do("tap SlideM_Btn", "wait 1");
-        Assert.Equal(50, Saved("Player_Gems"));
+        Assert.Equal(50, Play.Saved("Player_Gems"));
         Play.Do("network off", "wait 5", "network on", "wait 5");     // the store lists owned packs again on reconnect
-        Assert.Equal(50, Saved("Player_Gems"));
+        Assert.Equal(50, Play.Saved("Player_Gems"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -83,14 +82,14 @@ public class ServiceJobTests
     {
         Play.Boot(() => Supersonic.Agent.TotalCredits = 30);
         Play.Do("wait 5");
-        Assert.Equal(30, Saved("Player_Gems"));
+        Assert.Equal(30, Play.Saved("Player_Gems"));
         Assert.Equal("30", Play.Text("MainM_Gems"));
         Play.Do("wait 8", "tap StartBtn", "wait 1");
         Supersonic.Agent.TotalCredits = 45;
         Play.Do("wait 5");
-        Assert.Equal(30, Saved("Player_Gems"));              // credited once, and not during a run
+        Assert.Equal(30, Play.Saved("Player_Gems"));              // credited once, and not during a run
         Play.Do("wait 5", "tap SkipBtn", "wait 5");
-        Assert.Equal(45, Saved("Player_Gems"));
+        Assert.Equal(45, Play.Saved("Player_Gems"));
         Assert.Equal(45, PlayerPrefs.GetInt("SS Gems"));
     }
 

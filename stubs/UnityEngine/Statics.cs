@@ -1,6 +1,7 @@
 // Plain stand-in for the Unity 4 API: static services (Time, Random, PlayerPrefs, Resources, Debug, Application, SystemInfo).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -33,7 +34,16 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { prefs[key] = value; }
         public static void SetString(string key, string value) { prefs[key] = value; }
         public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-        public static void Save() { }
+        // The host's prefs file (EngineHost.PrefsFile), or null: every key a line, key<TAB>int|float|string<TAB>value.
+        internal static string file;
+        public static void Save()
+        {
+            if (file == null) return;
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, object> p in prefs)
+                lines.Add(p.Key + "\t" + (p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t" + Convert.ToString(p.Value, CultureInfo.InvariantCulture));
+            System.IO.File.WriteAllLines(file, lines);
+        }
     }
 
     public static class Resources

@@ -20,9 +20,10 @@ public class Core_CharacterControllerSc : MonoBehaviour
     public float JumpHeight = 0.15f;
     public float BoostTime = 8f;
     public float FormLength = 8f;
+    public float SlipTime = 5f;
     public int BoostCharges;
     public float PathDist;
-    float Speed, ZPos, JumpT, SlideT, FormT, SegStart;
+    float Speed, ZPos, JumpT, SlideT, FormT, SlipT, SegStart;
     int Heading;
     Vector3 SegOrigin;
     bool Running;
@@ -52,15 +53,16 @@ public class Core_CharacterControllerSc : MonoBehaviour
     {
         Running = Dead = false;
         Boost_Magnet = Boost_InviRun = Boost_Shield = 0;
-        PathDist = SegStart = ZPos = JumpT = SlideT = FormT = 0;
+        PathDist = SegStart = ZPos = JumpT = SlideT = FormT = SlipT = 0;
         Heading = 0;
-        SST.isJumping = SST.isSliding = SST.inForm = false;
+        SST.isJumping = SST.isSliding = SST.inForm = SST.SlipStatus = false;
     }
 
     public IEnumerator Resurrect()
     {
         if (GC.Fork) PathDist = GC.Fork.PathStart;
         Dead = false;
+        SlipT = SlipTime;
         RessRoads = true;
         yield return new WaitForSeconds(0.5f);
         RessRoads = false;
@@ -103,6 +105,7 @@ public class Core_CharacterControllerSc : MonoBehaviour
         Boost_InviRun = Tick(Boost_InviRun, dt);
         Boost_Shield = Tick(Boost_Shield, dt);
         FormT = Tick(FormT, dt);
+        SlipT = Tick(SlipT, dt);
         Speed = Mathf.Clamp(Speed + Acceleration * dt, 0, MaxSpeed);
         float step = Speed * dt * (Boost_InviRun > 0 ? 1.5f : 1);
         PathDist += step;
@@ -117,7 +120,7 @@ public class Core_CharacterControllerSc : MonoBehaviour
             else if (left < 0)
             {
                 if (GameInfo.ForceRoads <= 0 && Boost_Shield <= 0) { Die(); return; }
-                if (GameInfo.ForceRoads <= 0) { Boost_Shield = 0; SST.ShieldUse++; }
+                if (GameInfo.ForceRoads <= 0) { Boost_Shield = 0; SST.ShieldUse++; SlipT = SlipTime; }
                 Turn(fork, 2);
             }
         }
@@ -143,6 +146,7 @@ public class Core_CharacterControllerSc : MonoBehaviour
         SST.isJumping = JumpT > 0;
         SST.isSliding = SlideT > 0;
         SST.inForm = FormT > 0;
+        SST.SlipStatus = SlipT > 0; // slipped: a fall survived a moment ago, the monster behind
         SST.isMagnet = Boost_Magnet > 0;
         SST.isShild = Boost_Shield > 0;
         SST.isRunNoLimit = Boost_InviRun > 0;

@@ -887,6 +887,7 @@ public IEnumerator BuyBoost()
 					
 					((GameServiceEventsSc)GameObject.Find("InAppControl").GetComponent(typeof(GameServiceEventsSc))).ReportEvent(GSEventType.RunStarted,1);
 					
+				SSC.GemBoostEnchanter=DI.CurrentIndi;
 				DI.Close();
 				SSC.Pay(BoostPrice,BoostGemPrice);
 				
