@@ -132,7 +132,7 @@ public class RunJobTests
         Assert.Equal("1", Play.Text("RessPrice"));
         Play.Do("tap RessBtn", "wait 0.5");
         Assert.False(CC.Dead);
-        Assert.Equal(0, IntEnc.DeSerializeFromStr("Player_Gems", -1).GetValue());
+        Assert.Equal(0, Play.Saved("Player_Gems"));
 
         Die();
         Assert.Equal("2", Play.Text("RessPrice"));
@@ -164,7 +164,7 @@ public class RunJobTests
         Assert.False(GameInfo.SessionInProgress);
         Assert.Equal(1000 + score, PlayerPrefs.GetInt("Global Score"));
         Assert.Equal(400 + dist, PlayerPrefs.GetInt("Global Distance"));
-        Assert.Equal(300 + souls, IntEnc.DeSerializeFromStr("Player_Souls", -1).GetValue());
+        Assert.Equal(300 + souls, Play.Saved("Player_Souls"));
         Assert.Equal(new[] { "score " + score, "distance " + dist, "ACHIEVEMENT_ID_LEVEL_2" }, an.Reported.ToArray());
         Assert.Equal(souls, (int)Task(2).counter);
         Assert.Equal(score.ToString(), Play.Text("Score_Points"));

@@ -39,7 +39,7 @@ public class ServiceJobTests
     [Fact]
     public void ChallengeProgressComesBackOnTheNextLaunch()
     {
-        Play.Boot(() => { PlayerPrefs.SetInt("KarnelSd", 1); ((IntEnc)2).SerializeStr("Player_Level"); });
+        Play.Boot(() => { PlayerPrefs.SetInt("KarnelSd", 1); Play.Save("Player_Level", 2); });
         RunAndSkip();
         float score = Singleton<ChallengeController>.Instance.challenge.task2.counter;    // "Score 6000 Points", total
         Assert.True(score > 0);
