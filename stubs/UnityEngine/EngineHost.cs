@@ -87,16 +87,7 @@ namespace UnityEngine
         }
 
         // PlayerPrefs kept in that file (Unity keeps them on the device): loaded now when it exists, written by PlayerPrefs.Save().
-        public static void PrefsFile(string path)
-        {
-            PlayerPrefs.file = path;
-            if (!System.IO.File.Exists(path)) return;
-            foreach (string line in System.IO.File.ReadAllLines(path))
-            {
-                string[] f = line.Split(new[] { '\t' }, 3);
-                PlayerPrefs.prefs[f[0]] = f[1] == "int" ? int.Parse(f[2]) : f[1] == "float" ? (object)float.Parse(f[2], System.Globalization.CultureInfo.InvariantCulture) : f[2];
-            }
-        }
+        public static void PrefsFile(string path) { PlayerPrefs.Load(path); }
 
         public static void HoldKey(KeyCode k) { Input.nextKeys.Add(k); }
         public static void SetTouches(params Touch[] t) { Input.nextTouches = t; }

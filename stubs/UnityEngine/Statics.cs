@@ -36,6 +36,16 @@ namespace UnityEngine
         public static bool HasKey(string key) { return prefs.ContainsKey(key); }
         // The host's prefs file (EngineHost.PrefsFile), or null: every key a line, key<TAB>int|float|string<TAB>value.
         internal static string file;
+        internal static void Load(string path)
+        {
+            file = path;
+            if (!System.IO.File.Exists(path)) return;
+            foreach (string line in System.IO.File.ReadAllLines(path))
+            {
+                string[] f = line.Split(new[] { '\t' }, 3);
+                prefs[f[0]] = f[1] == "int" ? int.Parse(f[2]) : f[1] == "float" ? (object)float.Parse(f[2], CultureInfo.InvariantCulture) : f[2];
+            }
+        }
         public static void Save()
         {
             if (file == null) return;
