@@ -45,9 +45,12 @@ public class ChallengeTests
     public void RandomLevelsGetThreeTasksWithinTheirRules()
     {
         ChallengeController cc = Controller();
-        foreach (int level in new[] { 12, 20, 35, 60, 90 })
+        int[] levels = { 12, 20, 35, 60, 90 };
+        var built = new System.Collections.Generic.List<string[]>();
+        foreach (int level in levels)
         {
             Challenge c = cc.BuildNextChallenge(level);
+            built.Add(Messages(c));
             Assert.Equal(level - 2, cc.challenge.difficulty);
             foreach (MainTask t in c.tasks)
             {
@@ -56,6 +59,7 @@ public class ChallengeTests
                 Assert.False(t.isAlwaysTotal && t.isPerSession);
             }
         }
+        Assert.Equal(built, levels.Select(l => Messages(cc.BuildNextChallenge(l))));   // each task keeps its own sub-task value
         RewardInfo[] gems = cc.BuildNextChallenge(31).rewards;
         Assert.Equal(RewardInfo.Type.REWARD_Gems, gems[0].type);
         Assert.Equal(5, gems[0].power);
@@ -137,5 +141,12 @@ public class ChallengeTests
                          (b.type, b.limmit, b.counter, b.globTmpCounter, b.isPerSession, b.isCompleted));
         }
         Assert.Equal(saved.rewards.Select(r => (r.type, r.value, r.power)), back.rewards.Select(r => (r.type, r.value, r.power)));
+
+        SPlayerPrefs.SetInt("ri_subID0", 9); SPlayerPrefs.SetInt("ri_subValue0", 2);     // 9: the land sub-task, in two tasks
+        SPlayerPrefs.SetInt("ri_subID1", 9); SPlayerPrefs.SetInt("ri_subValue1", 3);
+        Play.Relaunch();
+        back = Singleton<ChallengeController>.Instance.challenge;
+        Assert.Contains("being on Mountain land", back.task1.GetMessage());
+        Assert.Contains("being on Lava land", back.task2.GetMessage());
     }
 }

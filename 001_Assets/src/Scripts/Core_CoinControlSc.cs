@@ -253,7 +253,7 @@ public class Core_CoinControlSc : MonoBehaviour
         }
         var soulShardInstance = ((UnityEngine.Transform)UnityEngine.Object.Instantiate(this.ShardPref));
         soulShardInstance.parent = this.transform;
-        soulShardInstance.name = soulShardInstance.name;
+        soulShardInstance.name = this.ShardPref.name;
         sh = soulShardInstance.gameObject;
         return sh;
     }
@@ -567,7 +567,7 @@ public class Core_CoinControlSc : MonoBehaviour
         }
         else
         {
-            if(this.LastCoinR)
+            if((Dir != 1) && this.LastCoinR)
             {
                 this.LastCoin = this.LastCoinR;
             }

@@ -326,7 +326,10 @@ public class ChallengeController : Singleton<ChallengeController>
             tmp.isPerSession = false;
 
         if (tmp.subTask != null)
+        {
+            tmp.subTask = tmp.subTask.Copy();
             tmp.subTask.MakeRandomValue(diff);
+        }
 
         prevTasks.Add(new PrevTaskInfo(tmp.type, ( (tmp.subTask == null) ? SubTask.Type.TYPE_END : tmp.subTask.type), tmp.isPerSession));
 
@@ -596,7 +599,7 @@ public class ChallengeController : Singleton<ChallengeController>
 
                 if (subID >= 0)
                 {
-                    SubTask sub = subTasks[subID];
+                    SubTask sub = subTasks[subID].Copy();
                     sub.value = SPlayerPrefs.GetInt("ri_subValue" + i, 0);
                     t.subTask = sub;
                 }

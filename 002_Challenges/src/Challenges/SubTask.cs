@@ -44,6 +44,12 @@ public class SubTask
         }
     }
 
+    // A task's own sub-task: its value is the task's alone.
+    public SubTask Copy()
+    {
+        return (SubTask)MemberwiseClone();
+    }
+
     public virtual void MakeRandomValue(int diff)
     {
     }

@@ -114,6 +114,7 @@ public class TempPauseBtn : MonoBehaviour {
                 clickSwitch = true;
             }
             if(menuBtn.Active || Input.GetKeyDown(KeyCode.Escape)) if(!clickSwitch) if(!CC.Dead) {
+                menuBtn.Active = false;
                 GameInfo.BtnBlock = true;
                 ConfPop.SetActive(true);
                 confirmation = true;

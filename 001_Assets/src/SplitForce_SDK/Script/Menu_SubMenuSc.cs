@@ -210,6 +210,7 @@ public class Menu_SubMenuSc : UnityEngine.MonoBehaviour
 			DeactivateLevelUpMenu();
 			DeactivateCharMenu();
 			DeactivateBoostArray();
+			DeactivateScoreMenu();
 			if (ArrayRoot != null)
 			{
 				UnityEngine.Vector3 vector = ArrayRoot.position;
