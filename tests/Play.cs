@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 
-// The jobs as a player drives them: the scene as the host builds it, then the host's typed commands (host/Program.cs).
+// The game as a player drives it: the scene as the host builds it, then the host's typed commands (host/Program.cs).
 static class Play
 {
     // A fresh game; `setup` runs before the first frame (what earlier launches saved). The intro counts as seen unless asked.

@@ -4,8 +4,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12-14 and 16-18 as a player meets them: level up, challenges across launches, shop, offerwall gems, game services, ads.
-public class ServiceJobTests
+// Level up, challenges across launches, shop, offerwall gems, game services and ads, as a player meets them.
+public class ServicePlayTests
 {
     static bool Shown(string name) { return Play.Find(name) != null; }
     static CommercialController Ads() { return Singleton<CommercialController>.Instance; }
@@ -13,7 +13,7 @@ public class ServiceJobTests
     // A run that ends at the first fork (at most 8 tiles on), the resurrection window skipped.
     static void RunAndSkip() { Play.Do("tap StartBtn", "wait 10", "tap SkipBtn", "wait 3"); }
 
-    // Job 12: the level 1 tutorial's three tasks done in a run (a jump, the souls it lays, the beast form after its splash;
+    // The level 1 tutorial's three tasks done in a run (a jump, the souls it lays, the beast form after its splash;
     // the invincible run key takes the forks): level-up menu, level 2 saved with its 5 gems, level 3's rituals shown.
     [Fact]
     public void AllTasksDoneInARunLevelsUp()
@@ -35,7 +35,7 @@ public class ServiceJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 13: a run's challenge progress is saved at its end and comes back on the next launch.
+    // A run's challenge progress is saved at its end and comes back on the next launch.
     [Fact]
     public void ChallengeProgressComesBackOnTheNextLaunch()
     {
@@ -49,7 +49,7 @@ public class ServiceJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 14: shop offline (5), store not ready (6), then the packs; unpaid fails, paid credits once.
+    // Shop offline (5), store not ready (6), then the packs; unpaid fails, paid credits once.
     [Fact]
     public void ShopSellsStorePacks()
     {
@@ -76,7 +76,7 @@ public class ServiceJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 16: new lifetime offerwall credits become gems once, polled every 4 s outside a run.
+    // New lifetime offerwall credits become gems once, polled every 4 s outside a run.
     [Fact]
     public void OfferwallCreditsBecomeGemsOnce()
     {
@@ -93,7 +93,7 @@ public class ServiceJobTests
         Assert.Equal(45, PlayerPrefs.GetInt("SS Gems"));
     }
 
-    // Job 17: the game-service buttons need a connection; signed out they ask to sign in (15, 13), signed in they act.
+    // The game-service buttons need a connection; signed out they ask to sign in (15, 13), signed in they act.
     [Fact]
     public void GameServiceButtonsNeedSignIn()
     {
@@ -121,7 +121,7 @@ public class ServiceJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 18: banner after a run, hidden on continue; interstitial on a death with tasks left and on quitting a run.
+    // Banner after a run, hidden on continue; interstitial on a death with tasks left and on quitting a run.
     [Fact]
     public void AdsAfterRunsAndOnQuit()
     {

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 8-11: the run, pause, death and resurrection, the end of a run; a later launch, driven by the host's commands.
-public class RunJobTests
+// The run, pause, death and resurrection, the end of a run; a later launch, driven by the host's commands.
+public class RunPlayTests
 {
     static Core_CharacterControllerSc CC { get { return GameInfo.PlayerSc; } }
     static Core_SesStatControlSc SST { get { return Play.Get<Core_SesStatControlSc>("SceneControl"); } }
@@ -33,7 +33,7 @@ public class RunJobTests
     static void Turns(int n) { for (int i = 0; i < n; i++) { ToFork(); Play.Do("key Q"); } }
     static void Die() { for (int i = 0; i < 1800 && !CC.Dead; i++) Play.Do("wait 0.033"); }
 
-    // Job 8: turns at forks, coins collected, score = multiplier (x3 at multiplier level 2) x (distance/2 + souls x 5 + bonus),
+    // Turns at forks, coins collected, score = multiplier (x3 at multiplier level 2) x (distance/2 + souls x 5 + bonus),
     // the challenge fed every frame; debug keys: shield (1) saves a missed fork (a slip: the run counts "with monster behind"),
     // magnet (3), beast form (C) with Fox's magnet.
     [Fact]
@@ -59,7 +59,7 @@ public class RunJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 8, tablet mode: a swipe up jumps; two taps in a row release the beast, taps apart do not.
+    // Tablet mode: a swipe up jumps; two taps in a row release the beast, taps apart do not.
     [Fact]
     public void TabletSwipeJumpsAndDoubleTapReleasesTheBeast()
     {
@@ -72,7 +72,7 @@ public class RunJobTests
         Assert.True(SST.inForm);
     }
 
-    // Job 9: the pause menu with score, souls, distance and the next level's objectives, time stopped; resume after one
+    // The pause menu with score, souls, distance and the next level's objectives, time stopped; resume after one
     // second; Escape pauses, Escape again asks to confirm; "no" keeps the pause, "yes" quits to the main menu.
     [Fact]
     public void PauseShowsTheRunResumesAndQuitsOnConfirm()
@@ -106,7 +106,7 @@ public class RunJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 10: a missed fork opens the window (10 s timer, price resurrections + 1, "almost there" notes); a video not watched
+    // A missed fork opens the window (10 s timer, price resurrections + 1, "almost there" notes); a video not watched
     // leaves it open, a watched one resurrects once for free, then gems pay; short of gems the gems offer comes; the time-out ends the run.
     [Fact]
     public void DeathOffersVideoGemsAndOfferUntilTimeOut()
@@ -148,7 +148,7 @@ public class RunJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 11: the end of a run: totals added and saved, leaderboards and achievements while signed in, the objective's
+    // The end of a run: totals added and saved, leaderboards and achievements while signed in, the objective's
     // progress kept, the score menu; start goes back to the main menu.
     [Fact]
     public void EndOfRunSavesTotalsReportsAndShowsTheScore()

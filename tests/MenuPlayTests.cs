@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-5 and 20: boot, migration, intro, choosing and buying characters, menu motion.
-public class MenuJobTests
+// Boot, migration, intro, choosing and buying characters, menu motion.
+public class MenuPlayTests
 {
     static string N(int v) { return v.ToString("n0"); }
 
@@ -12,7 +12,7 @@ public class MenuJobTests
         Play.Save("Player_Souls", souls); Play.Save("Player_Gems", gems); Play.Save("Player_Level", level);
     }
 
-    // Job 1: boot on a later launch: counters, level, last character with its boost slots, menu music, no intro.
+    // Boot on a later launch: counters, level, last character with its boost slots, menu music, no intro.
     [Fact]
     public void BootShowsTheMainMenuWithTheLastCharacter()
     {
@@ -31,7 +31,7 @@ public class MenuJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 2: legacy counters become the encrypted ones once; too many souls reset to 0.
+    // Legacy counters become the encrypted ones once; too many souls reset to 0.
     [Fact]
     public void FirstRunMovesLegacyCountersOnce()
     {
@@ -46,7 +46,7 @@ public class MenuJobTests
         Assert.Equal(250, Play.Saved("Player_Gems"));
     }
 
-    // Job 3: first launch: the intro blocks buttons, shows both captions, then removes itself and signs in.
+    // First launch: the intro blocks buttons, shows both captions, then removes itself and signs in.
     [Fact]
     public void IntroPlaysOnceThenSignsIn()
     {
@@ -66,7 +66,7 @@ public class MenuJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 4: swipe and buttons change the character (wrapping), its boost, slots, avatar and altar flash.
+    // Swipe and buttons change the character (wrapping), its boost, slots, avatar and altar flash.
     [Fact]
     public void SwipesAndButtonsChangeTheCharacter()
     {
@@ -87,7 +87,7 @@ public class MenuJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 5: buy Bear with souls and Owl with gems; Wolf goes to the store: unpaid it stays locked, paid it unlocks.
+    // Buy Bear with souls and Owl with gems; Wolf goes to the store: unpaid it stays locked, paid it unlocks.
     [Fact]
     public void LockedCharactersAreBoughtWithSoulsGemsOrTheStore()
     {
@@ -110,7 +110,7 @@ public class MenuJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 20: menu roots slide in, the gem counter counts up, the altar glow pulses, the menu camera sways.
+    // Menu roots slide in, the gem counter counts up, the altar glow pulses, the menu camera sways.
     [Fact]
     public void MenuElementsMoveAndCountersCount()
     {

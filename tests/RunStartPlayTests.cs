@@ -2,8 +2,8 @@ using UnityEngine;
 using UnitySplitForce;
 using Xunit;
 
-// Jobs 6, 7, 15, 19, 21: boosts, starting a run, in-run offers, A/B reports, time flow.
-public class RunStartJobTests
+// Boosts, starting a run, in-run offers, A/B reports, time flow.
+public class RunStartPlayTests
 {
 
     // A later launch; boost level 8 opens every boost.
@@ -22,7 +22,7 @@ public class RunStartJobTests
     static string Row(int n) { return T(Program.Find("SlideM_Btn", n), "BoostName"); }
     static bool Open(string name) { return Play.Find(name) != null; }
 
-    // Job 6: the boost list (Use / Remove / Active) fills slots; prices summed on the start arrow with the gem boost.
+    // The boost list (Use / Remove / Active) fills slots; prices summed on the start arrow with the gem boost.
     [Fact]
     public void BoostListFillsSlotsAndSumsPrices()
     {
@@ -49,7 +49,7 @@ public class RunStartJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 6 rule: at boost level 1 the slots show locks and a tap opens nothing.
+    // At boost level 1 the slots show locks and a tap opens nothing.
     [Fact]
     public void BoostSlotsLockedAtBoostLevelOne()
     {
@@ -59,7 +59,7 @@ public class RunStartJobTests
         Assert.False(Open("SlideM_Header"));
     }
 
-    // Job 7: start pays souls and gems, then the run: HUD on, cameras switched; the gem boost opens for
+    // Start pays souls and gems, then the run: HUD on, cameras switched; the gem boost opens for
     // the level 30 gems task, and its gems count there.
     [Fact]
     public void StartPaysAndStartsTheRun()
@@ -80,7 +80,7 @@ public class RunStartJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 7 rule: short of souls (store offline), the offer removes one boost and the run starts unpaid.
+    // Short of souls (store offline), the offer removes one boost and the run starts unpaid.
     [Fact]
     public void ShortOfSoulsTheOfferRemovesABoostAndRuns()
     {
@@ -94,7 +94,7 @@ public class RunStartJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 15: the pack for a soul shortfall; the closest and next bigger gem packs; cancel; an unpaid buy.
+    // The pack for a soul shortfall; the closest and next bigger gem packs; cancel; an unpaid buy.
     [Fact]
     public void OfferMenusShowPacksForTheShortfall()
     {
@@ -117,7 +117,7 @@ public class RunStartJobTests
         Assert.Empty(EngineHost.Exceptions);
     }
 
-    // Job 19: the Spirit Run boost reports its goal at the start; the run session a second into the run.
+    // The Spirit Run boost reports its goal at the start; the run session a second into the run.
     [Fact]
     public void ExperimentGoalsAreReported()
     {
@@ -132,7 +132,7 @@ public class RunStartJobTests
     }
     static float Goal(SFVariation v, string goal) { float n; v.Goals.TryGetValue(goal, out n); return n; }
 
-    // Job 21: slow motion scales time (not while dead); the force road with an invincible run or after a resurrection.
+    // Slow motion scales time (not while dead); the force road with an invincible run or after a resurrection.
     [Fact]
     public void TimeFlowAndForceRoad()
     {
