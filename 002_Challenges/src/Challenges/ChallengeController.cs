@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using UnityEngine;
 using ChallengeCheckers;
@@ -100,9 +99,8 @@ public class ChallengeController : Singleton<ChallengeController>
 
     void TestNotify()
     {
-        string message = string.Empty;
         Singleton<Notification>.Instance.ClearNotification();
-        Singleton<Notification>.Instance.SheduleOnLockNotification(string.Empty, message, string.Empty, 5000, 10);
+        Singleton<Notification>.Instance.SheduleOnLockNotification(string.Empty, string.Empty, string.Empty, 5000, 10);
     }
 
     public void RestartData(int difficulty)
@@ -776,7 +774,7 @@ public class ChallengeController : Singleton<ChallengeController>
         });
         rewardInfo.Add(new RewardInfo[]
         {
-             new RewardInfo(RewardInfo.Type.REWARD_PickUp, 4, 1)
+             new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.BoostBonus, 1)
         });
         rewardInfo.Add(new RewardInfo[]
         {
@@ -793,29 +791,29 @@ public class ChallengeController : Singleton<ChallengeController>
         });
         rewardInfo.Add(new RewardInfo[]
         {
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 2, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.Shield, 1),
             new RewardInfo(RewardInfo.Type.REWARD_Multiplier, 1, 1)
         });
         rewardInfo.Add(new RewardInfo[]
         {
             new RewardInfo(RewardInfo.Type.REWARD_BoostLevel, 1, 1),
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 1, 1)
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.Magnet, 1)
         });
         rewardInfo.Add(new RewardInfo[]
         {
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 3, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.SuperRun, 1),
             new RewardInfo(RewardInfo.Type.REWARD_Multiplier, 1, 1),
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 4, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.BoostBonus, 1),
         });
         rewardInfo.Add(new RewardInfo[]
         {
             new RewardInfo(RewardInfo.Type.REWARD_BoostLevel, 1, 1),
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 2, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.Shield, 1),
         });
         rewardInfo.Add(new RewardInfo[]
         {
             new RewardInfo(RewardInfo.Type.REWARD_BoostLevel, 1, 1),
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 1, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.Magnet, 1),
         });
         rewardInfo.Add(new RewardInfo[]
         {
@@ -825,13 +823,13 @@ public class ChallengeController : Singleton<ChallengeController>
         rewardInfo.Add(new RewardInfo[]
         {
             new RewardInfo(RewardInfo.Type.REWARD_BoostLevel, 1, 1),
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 3, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.SuperRun, 1),
         });
         rewardInfo.Add(new RewardInfo[]
         
         {
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 2, 1),
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 4, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.Shield, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.BoostBonus, 1),
         });
         rewardInfo.Add(new RewardInfo[]
         {
@@ -840,47 +838,47 @@ public class ChallengeController : Singleton<ChallengeController>
         });
         rewardInfo.Add(new RewardInfo[]
         {
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 1, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.Magnet, 1),
             new RewardInfo(RewardInfo.Type.REWARD_Multiplier, 1, 1),
         });
         rewardInfo.Add(new RewardInfo[]
         {
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 3, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.SuperRun, 1),
             new RewardInfo(RewardInfo.Type.REWARD_CollectedSoulValue, 1, 1),
         });
         rewardInfo.Add(new RewardInfo[]
         {
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 2, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.Shield, 1),
             new RewardInfo(RewardInfo.Type.REWARD_Multiplier, 1, 1),
         });
         rewardInfo.Add(new RewardInfo[]
         {
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 4, 1),
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 1, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.BoostBonus, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.Magnet, 1),
         });
         rewardInfo.Add(new RewardInfo[]
         {
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 3, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.SuperRun, 1),
             new RewardInfo(RewardInfo.Type.REWARD_Multiplier, 1, 1),
         });
         rewardInfo.Add(new RewardInfo[]
         {
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 2, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.Shield, 1),
             new RewardInfo(RewardInfo.Type.REWARD_Multiplier, 1, 1),
         });
         rewardInfo.Add(new RewardInfo[]
         {
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 1, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.Magnet, 1),
             new RewardInfo(RewardInfo.Type.REWARD_Multiplier, 1, 1),
         });
          rewardInfo.Add(new RewardInfo[]
         {
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 4, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.BoostBonus, 1),
             new RewardInfo(RewardInfo.Type.REWARD_Multiplier, 1, 1),
         });
         rewardInfo.Add(new RewardInfo[]
         {
-            new RewardInfo(RewardInfo.Type.REWARD_PickUp, 3, 1),
+            new RewardInfo(RewardInfo.Type.REWARD_PickUp, (int)PickUpType.SuperRun, 1),
         });
          rewardInfo.Add(new RewardInfo[]
         {
@@ -1137,7 +1135,7 @@ public class ChallengeController : Singleton<ChallengeController>
         return task;
     }
 
-    private MainTask MakeSoulWhileDead([Optional][DefaultParameterValue(Type.TYPE_END)] Type subTaskType)
+    private MainTask MakeSoulWhileDead(Type subTaskType = Type.TYPE_END)
     {
         MainTask task = new MainTask(null, "SoulWhileDeadMore", "Collect {0} souls at the time of death", 1f, tutorCurve, 1f, CompareType.COMPARE_GREATER, MainTask.Type.TASK_SOUL_WHILE_FALL, 
                                                             new Type[] { Type.TYPE_SUB_RUN, Type.TYPE_SUB_JUMP, Type.TYPE_SUB_SLIDE, Type.TYPE_SUB_TURN, Type.TYPE_SUB_WHILE_GEM_MAGNET, 
