@@ -141,14 +141,14 @@ yield return new WaitForSeconds(0.5f);
 	{
 		if (PlayerPrefs.GetInt("KarnelSd")==1) return; //skip if FirstRun already RUN
 		
-		int ID = PlayerPrefs.GetInt("Global Souls");
-		if (ID>1000000) ID=0;
-		IntEnc EncS = ID;
+		int Amount = PlayerPrefs.GetInt("Global Souls");
+		if (Amount>1000000) Amount=0;
+		IntEnc EncS = Amount;
 		EncS.SerializeStr("Player_Souls");
 	
-		ID = PlayerPrefs.GetInt("Global Gems");
-		if (ID>100000) ID=0;
-		IntEnc EncG = ID;
+		Amount = PlayerPrefs.GetInt("Global Gems");
+		if (Amount>100000) Amount=0;
+		IntEnc EncG = Amount;
 		EncG.SerializeStr("Player_Gems");
 		
 		int PlayerLevel = PlayerPrefs.GetInt("lvl");
@@ -185,9 +185,8 @@ yield return new WaitForSeconds(0.5f);
 	MCam=GameObject.Find("Main Camera").GetComponent<Core_CameraSc>();
 	
 	if (SceneMesh) Destroy(SceneMesh.gameObject);
-		Transform CMenuMesh = null as Transform;
 		
-		CMenuMesh = (Transform)Instantiate(Resources.Load("MenuMesh", typeof(Transform)));
+		Transform CMenuMesh = (Transform)Instantiate(Resources.Load("MenuMesh", typeof(Transform)));
 		CMenuMesh.name="MenuMesh";
 		CMenuMesh.parent = this.transform;
 		CMenuMesh.position = new Vector3(0,0,0);
@@ -290,8 +289,7 @@ yield return new WaitForSeconds(0.5f);
 			if (Singleton<ChallengeController>.Instance.challenge != null)
 			{
 				
-				MainTask[] CHLtasks;
-				CHLtasks = Singleton<ChallengeController>.Instance.challenge.tasks;
+				MainTask[] CHLtasks = Singleton<ChallengeController>.Instance.challenge.tasks;
 			
 			if (CHLtasks[0]!=null && CHLtasks[1]!=null && CHLtasks[2]!=null)
 				if (CHLtasks[0].IsGemsTask() || CHLtasks[1].IsGemsTask() || CHLtasks[2].IsGemsTask())
@@ -416,44 +414,29 @@ public void UpdateMenuControlsAnim()
 			if (MenuElAnim<0.99999f && MenuElAnim>0.00001f)
 			{
 				
-			float r1;
-			r1 = Mathf.Lerp(MenuElRootPos[0].y-0.5f,MenuElRootPos[0].y,MenuElAnim);
-			Vector3 v21;
-			v21=MenuRootEl[0].position;
-			v21.y=r1;
-			MenuRootEl[0].position= v21 ;
+			Vector3 bottomPos = MenuRootEl[0].position;
+			bottomPos.y = Mathf.Lerp(MenuElRootPos[0].y-0.5f,MenuElRootPos[0].y,MenuElAnim);
+			MenuRootEl[0].position = bottomPos;
 				
-			float r2;
-			r2 = Mathf.Lerp(MenuElRootPos[2].y-0.5f,MenuElRootPos[2].y,MenuElAnim);
-			Vector3 v22;
-			v22=MenuRootEl[2].position;
-			v22.y=r2;
-			MenuRootEl[2].position= v22 ;
+			Vector3 bottomBtnsPos = MenuRootEl[2].position;
+			bottomBtnsPos.y = Mathf.Lerp(MenuElRootPos[2].y-0.5f,MenuElRootPos[2].y,MenuElAnim);
+			MenuRootEl[2].position = bottomBtnsPos;
 				
-			float r3;
-			r3 = Mathf.Lerp(MenuElRootPos[3].y+0.5f,MenuElRootPos[3].y,MenuElAnim);
-			Vector3 v23;
-			v23=MenuRootEl[3].position;
-			v23.y=r3;
-			MenuRootEl[3].position= v23 ;
+			Vector3 topPos = MenuRootEl[3].position;
+			topPos.y = Mathf.Lerp(MenuElRootPos[3].y+0.5f,MenuElRootPos[3].y,MenuElAnim);
+			MenuRootEl[3].position = topPos;
 				
-			float r4; r4 = Mathf.Lerp(MenuElRootPos[4].y+0.5f,MenuElRootPos[4].y,MenuElAnim);
-			Vector3 v24;
-			v24=MenuRootEl[4].position;
-			v24.y=r4;
-			MenuRootEl[4].position= v24 ;
+			Vector3 topBtnsPos = MenuRootEl[4].position;
+			topBtnsPos.y = Mathf.Lerp(MenuElRootPos[4].y+0.5f,MenuElRootPos[4].y,MenuElAnim);
+			MenuRootEl[4].position = topBtnsPos;
 				
-			float r5; r5 = Mathf.Lerp(MenuElRootPos[5].x-0.3f,MenuElRootPos[5].x,MenuElAnim);
-			Vector3 v25;
-			v25=MenuRootEl[5].position;
-			v25.x=r5;
-			MenuRootEl[5].position= v25;
+			Vector3 leftPos = MenuRootEl[5].position;
+			leftPos.x = Mathf.Lerp(MenuElRootPos[5].x-0.3f,MenuElRootPos[5].x,MenuElAnim);
+			MenuRootEl[5].position = leftPos;
 				
-			float r6; r6 = Mathf.Lerp(MenuElRootPos[6].x+0.3f,MenuElRootPos[6].x,MenuElAnim);
-			Vector3 v26;
-			v26=MenuRootEl[6].position;
-			v26.x=r6;
-			MenuRootEl[6].position= v26 ;
+			Vector3 rightPos = MenuRootEl[6].position;
+			rightPos.x = Mathf.Lerp(MenuElRootPos[6].x+0.3f,MenuElRootPos[6].x,MenuElAnim);
+			MenuRootEl[6].position = rightPos;
 			
 			
 			}
@@ -463,11 +446,9 @@ public void UpdateMenuControlsAnim()
 			{
 			
 			
-			float r7; r7 = Mathf.Lerp(MenuElRootPos[1].y-0.5f,MenuElRootPos[1].y,MenuUpperAnim);
-			Vector3 v27;
-			v27=MenuRootEl[1].position;
-			v27.y=r7;
-			MenuRootEl[1].position= v27;
+			Vector3 upperPos = MenuRootEl[1].position;
+			upperPos.y = Mathf.Lerp(MenuElRootPos[1].y-0.5f,MenuElRootPos[1].y,MenuUpperAnim);
+			MenuRootEl[1].position = upperPos;
 			}
 		}
 	}
@@ -533,10 +514,8 @@ public void UpdateBoostBuild()
 	
 	Transform BoostBtn =  GameObject.Find("MainM_BoostBuild").transform;
 	Transform ArrowBtn =  GameObject.Find("StartBtn").transform;
-	int BoostPrice;
-	int BoostGemPrice;
-	BoostPrice=0;
-	BoostGemPrice=0;
+	int BoostPrice=0;
+	int BoostGemPrice=0;
 	
 	
 	
@@ -706,7 +685,7 @@ public void RemoveAllBoost()
 public int GetRedundantBoost()
 {
 	
-	int BoostPrice; BoostPrice=0;
+	int BoostPrice=0;
 	
 	
 	for (int i=1;i<4;i++)
@@ -937,8 +916,7 @@ public IEnumerator BuyBoost()
 public void SpwnParticle()
 {
 	if (!MainCam) MainCam = GameObject.Find("Main Camera").camera;
-	Transform Particle;
-	Particle = (Transform)Instantiate(menuParticles,MainCam.ViewportToWorldPoint(new Vector3(1,0,0.1f)),menuParticles.rotation);
+	Transform Particle = (Transform)Instantiate(menuParticles,MainCam.ViewportToWorldPoint(new Vector3(1,0,0.1f)),menuParticles.rotation);
 	MenuSoulParticleFx PF=((MenuSoulParticleFx)Particle.GetComponent(typeof(MenuSoulParticleFx)));
 	PF.StartParticle(MainCam.ViewportToWorldPoint(new Vector3(1,0,0.1f)), GameInfo.PlayerT.position+new Vector3(0,0.25f,0));
 }
