@@ -23,11 +23,11 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
     {
         if(InAppC == null)
         {
-            InAppC = (Core_InAppControlSc)((UnityEngine.GameObject)UnityEngine.GameObject.Find("InAppControl")).GetComponent(typeof(Core_InAppControlSc));
+            InAppC = (Core_InAppControlSc)UnityEngine.GameObject.Find("InAppControl").GetComponent(typeof(Core_InAppControlSc));
         }
         if(guiResurect == null)
         {
-            guiResurect = (Menu_GuiRessurectSc)((UnityEngine.GameObject)UnityEngine.GameObject.Find("Gui_RessurectWindow")).GetComponent(typeof(Menu_GuiRessurectSc));
+            guiResurect = (Menu_GuiRessurectSc)UnityEngine.GameObject.Find("Gui_RessurectWindow").GetComponent(typeof(Menu_GuiRessurectSc));
         }
     }
     public virtual System.Collections.IEnumerator ProcessBtn(int index)
@@ -148,15 +148,15 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
     {
         if(BD == null)
         {
-            BD = (Core_BoostDataSc)((UnityEngine.GameObject)UnityEngine.GameObject.Find("BoostData")).GetComponent(typeof(Core_BoostDataSc));
+            BD = (Core_BoostDataSc)UnityEngine.GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc));
         }
         if(CC == null)
         {
-            CC = (Core_CharacterControllerSc)((UnityEngine.GameObject)UnityEngine.GameObject.Find("CharacterController")).GetComponent(typeof(Core_CharacterControllerSc));
+            CC = (Core_CharacterControllerSc)UnityEngine.GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc));
         }
         if(MC == null)
         {
-            MC = (Menu_MainSc)((UnityEngine.GameObject)UnityEngine.GameObject.Find("MenuControl")).GetComponent(typeof(Menu_MainSc));
+            MC = (Menu_MainSc)UnityEngine.GameObject.Find("MenuControl").GetComponent(typeof(Menu_MainSc));
         }
         System.Collections.Generic.List<MenuOption> options = new System.Collections.Generic.List<MenuOption>();
         MenuOption inAppOption = null;
@@ -175,7 +175,6 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
             inAppOption = new MenuOption();
             inAppOption.Type = MenuOptionType.inApp;
             inAppOption.typeInstruction = inAppIndex;
-            string[] descrParts = InAppC.LoadedInAppList[inAppIndex].Description.Split(new char[]{' '});
             inAppOption.mainDescr = this.ComposeInAppOptionMain(InAppC.LoadedInAppList[inAppIndex], insfSouls, 0);
             inAppOption.btnDescr = InAppC.LoadedInAppList[inAppIndex].DisplayPrice;
             inAppOption.subDescr = this.ComposeInAppOptionSub(InAppC.LoadedInAppList[inAppIndex], insfSouls, 0);
@@ -201,25 +200,24 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
         removeAllOption.mainDescr = "Remove All";
         removeAllOption.btnDescr = "Clear";
         options.Add(removeAllOption);
-        MenuOption[] optionArray = null;
-        optionArray = options.ToArray();
+        MenuOption[] optionArray = options.ToArray();
         CallGui(optionArray);
     }
     public virtual void Call_BuyCharacterSouls(int insfCurrency, CurrencyType Type)
     {
         if(BD == null)
         {
-            BD = (Core_BoostDataSc)((UnityEngine.GameObject)UnityEngine.GameObject.Find("BoostData")).GetComponent(typeof(Core_BoostDataSc));
+            BD = (Core_BoostDataSc)UnityEngine.GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc));
         }
         if(CC == null)
         {
-            CC = (Core_CharacterControllerSc)((UnityEngine.GameObject)UnityEngine.GameObject.Find("CharacterController")).GetComponent(typeof(Core_CharacterControllerSc));
+            CC = (Core_CharacterControllerSc)UnityEngine.GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc));
         }
         if(MC == null)
         {
-            MC = (Menu_MainSc)((UnityEngine.GameObject)UnityEngine.GameObject.Find("MenuControl")).GetComponent(typeof(Menu_MainSc));
+            MC = (Menu_MainSc)UnityEngine.GameObject.Find("MenuControl").GetComponent(typeof(Menu_MainSc));
         }
-        int closestIndex = default(int);
+        int closestIndex = 0;
         if(Type == CurrencyType.Souls)
         {
             closestIndex = InAppC.GetClosestToValue(insfCurrency, InAppType.Souls);
@@ -228,7 +226,7 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
         {
             closestIndex = InAppC.GetClosestToValue(insfCurrency, InAppType.Gems);
         }
-        int moreIndex = default(int);
+        int moreIndex = 0;
         MenuOption firstOption = null;
         MenuOption secondOption = null;
         if(closestIndex == -100)
@@ -300,7 +298,7 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
     public virtual void Call_RessInApp(int trgGems, int consume)
     {
         int closestIndex = InAppC.GetClosestToValue(trgGems, InAppType.Gems);
-        int moreIndex = default(int);
+        int moreIndex = 0;
         MenuOption firstOption = null;
         MenuOption secondOption = null;
         MenuOption[] optionArray = null;
@@ -344,7 +342,7 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
     public virtual void Call_BuyGems(int trgGems, int consume)
     {
         int closestIndex = InAppC.GetClosestToValue(trgGems, InAppType.Gems);
-        int moreIndex = default(int);
+        int moreIndex = 0;
         MenuOption firstOption = null;
         MenuOption secondOption = null;
         MenuOption[] optionArray = null;
@@ -389,15 +387,15 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
     {
         if(trgMat == 0)
         {
-            ((UnityEngine.Component)trgBtn.transform).renderer.material = btnMats[0];
+            trgBtn.transform.renderer.material = btnMats[0];
         }
         if(trgMat == 1)
         {
-            ((UnityEngine.Component)trgBtn.transform).renderer.material = btnMats[1];
+            trgBtn.transform.renderer.material = btnMats[1];
         }
         if(trgMat == 2)
         {
-            ((UnityEngine.Component)trgBtn.transform).renderer.material = btnMats[2];
+            trgBtn.transform.renderer.material = btnMats[2];
         }
     }
     public virtual void CallGui(MenuOption[] options)
@@ -425,35 +423,23 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
     {
         menuActive = false;
         MenuLock = false;
-        int i = 0;
-        while(true)
+        for(int i = 0; i < InAppMenus.Length; i++)
         {
-            if(!(i < System.Linq.Enumerable.Count<InAppMenu>(InAppMenus)))
-            {
-                break;
-            }
             InAppMenus[i].Root.SetActive(false);
-            i += 1;
         }
     }
     public virtual void Update()
     {
         if(menuActive)
         {
-            int i = 0;
-            while(true)
+            for(int i = 0; i < InAppMenus[activeGui].MenuBtn.Length; i++)
             {
-                if(!(i < System.Linq.Enumerable.Count<Menu_BtnSc>(InAppMenus[activeGui].MenuBtn)))
-                {
-                    break;
-                }
                 if(InAppMenus[activeGui].MenuBtn[i].Active)
                 {
                     UnityEngine.Debug.Log("Btn " + i + " pressed");
                     InAppMenus[activeGui].MenuBtn[i].Active = false;
                     StartCoroutine_Auto(ProcessBtn(i));
                 }
-                i += 1;
             }
             if(InAppMenus[activeGui].CancelBtn.Active)
             {
@@ -465,16 +451,11 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
     }
     public virtual void LoadOptionsString(int index)
     {
-        int i = 0;
-        while(true)
+        for(int i = 0; i < InAppMenus[index].MenuText.Length; i++)
         {
-            if(!(i < System.Linq.Enumerable.Count<UnityEngine.TextMesh>(InAppMenus[index].MenuText)))
-            {
-                break;
-            }
             UnityEngine.TextMesh mainText = InAppMenus[index].MenuText[i];
-            ((UnityEngine.TextMesh)((UnityEngine.Component)InAppMenus[index].MenuBtn[i]).transform.FindChild("btnText").GetComponent(typeof(UnityEngine.TextMesh))).text = curMenuOptions[i].btnDescr;
-            UnityEngine.TextMesh subText = (UnityEngine.TextMesh)((UnityEngine.Component)InAppMenus[index].MenuText[i]).transform.FindChild("SubrText").GetComponent(typeof(UnityEngine.TextMesh));
+            ((UnityEngine.TextMesh)InAppMenus[index].MenuBtn[i].transform.FindChild("btnText").GetComponent(typeof(UnityEngine.TextMesh))).text = curMenuOptions[i].btnDescr;
+            UnityEngine.TextMesh subText = (UnityEngine.TextMesh)InAppMenus[index].MenuText[i].transform.FindChild("SubrText").GetComponent(typeof(UnityEngine.TextMesh));
 
             mainText.text = curMenuOptions[i].mainDescr;
             subText.text = curMenuOptions[i].subDescr;
@@ -487,17 +468,15 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
                 mainText.anchor = UnityEngine.TextAnchor.MiddleLeft;
             }
             subText.anchor = UnityEngine.TextAnchor.UpperLeft;
-            float depth = 0.001f;
             UnityEngine.Vector3 mainPos = mainText.transform.localPosition;
-            mainPos.z = depth;
+            mainPos.z = 0.001f;
             mainText.transform.localPosition = mainPos;
             float shiftedX = mainText.transform.localPosition.x - 0.01f;
             UnityEngine.Vector3 shiftedPos = mainText.transform.localPosition;
             shiftedPos.x = shiftedX;
             mainText.transform.localPosition = shiftedPos;
-            int subY = 0;
             UnityEngine.Vector3 subPos = subText.transform.localPosition;
-            subPos.y = subY;
+            subPos.y = 0;
             subText.transform.localPosition = subPos;
             if(curMenuOptions[i].Type == MenuOptionType.inApp)
             {
@@ -514,14 +493,12 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
                     this.ChangeBtnMat(InAppMenus[index].MenuBtn[i], 2);
                 }
             }
-            i += 1;
         }
     }
     public virtual void ScaleMenu(UnityEngine.Transform trgRoot, int index)
     {
         float scale = SourceScale.localScale.x * Cam.orthographicSize;
         trgRoot.localScale = new UnityEngine.Vector3(scale, scale, scale);
-        int i = 0;
         float posY = SourceScale.localPosition.y * Cam.orthographicSize;
         UnityEngine.Vector3 rootPos = trgRoot.localPosition;
         rootPos.y = posY;
@@ -538,12 +515,8 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
         UnityEngine.Vector3 cancelPos = InAppMenus[index].CancelBtn.transform.position;
         cancelPos.x = cancelX;
         InAppMenus[index].CancelBtn.transform.position = cancelPos;
-        while(true)
+        for(int i = 0; i < InAppMenus[index].MenuText.Length; i++)
         {
-            if(!(i < System.Linq.Enumerable.Count<UnityEngine.TextMesh>(InAppMenus[index].MenuText)))
-            {
-                break;
-            }
             float textX = Cam.ViewportToWorldPoint(new UnityEngine.Vector3(0f, 0f, 0f)).x + 0.08f * Cam.orthographicSize;
             UnityEngine.Vector3 textPos = InAppMenus[index].MenuText[i].transform.position;
             textPos.x = textX;
@@ -552,7 +525,6 @@ public class Gui_InRunInappSc : UnityEngine.MonoBehaviour
             UnityEngine.Vector3 btnPos = InAppMenus[index].MenuBtn[i].transform.position;
             btnPos.x = btnX;
             InAppMenus[index].MenuBtn[i].transform.position = btnPos;
-            i += 1;
         }
     }
     public virtual void Main()

@@ -15,8 +15,8 @@ public class Menu_AvatarDisplaySc : UnityEngine.MonoBehaviour
     }
     public virtual void Start()
     {
-        myMat = ((UnityEngine.Component)this.transform).renderer.material;
-        CR = (Core_CharacteReaderSc)((UnityEngine.GameObject)UnityEngine.GameObject.Find("CharacterReader")).GetComponent(typeof(Core_CharacteReaderSc));
+        myMat = this.transform.renderer.material;
+        CR = (Core_CharacteReaderSc)UnityEngine.GameObject.Find("CharacterReader").GetComponent(typeof(Core_CharacteReaderSc));
     }
     public virtual void Update()
     {

@@ -22,33 +22,24 @@ public class Menu_BackPlateConfigSc : UnityEngine.MonoBehaviour
         MenuTrans.parent = this.transform;
         MenuTrans.position = UnityEngine.Vector3.zero;
         BackPlateSlide = new UnityEngine.Transform[2];
-        int i = 0;
-        while(true)
+        for(int i = 0; i < 2; i++)
         {
-            if(!(i < 2))
-            {
-                break;
-            }
             BackPlateSlide[i] = (UnityEngine.Transform)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Menu/" + "BackPlate_Slide", typeof(UnityEngine.Transform)));
             BackPlateSlide[i].localPosition = UnityEngine.Vector3.zero;
-            int slideZ = 1;
             UnityEngine.Vector3 slidePos = BackPlateSlide[i].localPosition;
-            slidePos.z = slideZ;
+            slidePos.z = 1;
             BackPlateSlide[i].localPosition = slidePos;
-            int slideAngle = 270;
             UnityEngine.Vector3 slideAngles = BackPlateSlide[i].localEulerAngles;
-            slideAngles.x = slideAngle;
+            slideAngles.x = 270;
             BackPlateSlide[i].localEulerAngles = slideAngles;
-            int slideScaleX = -1;
             UnityEngine.Vector3 slideScale = BackPlateSlide[i].localScale;
-            slideScale.x = slideScaleX;
+            slideScale.x = -1;
             BackPlateSlide[i].localScale = slideScale;
             BackPlateSlide[i].parent = MenuTrans;
-            ((UnityEngine.Object)BackPlateSlide[i]).name = "Menu BackSlide";
+            BackPlateSlide[i].name = "Menu BackSlide";
             BackPlateSlide[i].localScale = BackPlateSlide[i].localScale * BackSlideScale;
-            i += 1;
         }
-        float flipZ = (float)-1 * BackSlideScale;
+        float flipZ = -1 * BackSlideScale;
         UnityEngine.Vector3 flipScale = BackPlateSlide[1].localScale;
         flipScale.z = flipZ;
         BackPlateSlide[1].localScale = flipScale;
@@ -59,14 +50,14 @@ public class Menu_BackPlateConfigSc : UnityEngine.MonoBehaviour
         BackPlate = (UnityEngine.Transform)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Menu/" + "BackPlate", typeof(UnityEngine.Transform)));
         BackPlate.localPosition = UnityEngine.Vector3.zero;
         BackPlate.parent = MenuTrans;
-        ((UnityEngine.Object)BackPlate).name = "BackPlate";
-        BackPlate.localEulerAngles = new UnityEngine.Vector3((float)90, (float)180, (float)0);
+        BackPlate.name = "BackPlate";
+        BackPlate.localEulerAngles = new UnityEngine.Vector3(90, 180, 0);
         BackPlate.localScale = new UnityEngine.Vector3(BackPlateScale, BackPlateScale, BackPlateScale);
         BackPlate.position = GuiCam.ViewportToWorldPoint(new UnityEngine.Vector3(0f, 1f, 1.5f));
     }
     public virtual void DestroyMenuBackPlate()
     {
-        UnityEngine.Object.Destroy(((UnityEngine.Component)MenuTrans).gameObject);
+        UnityEngine.Object.Destroy(MenuTrans.gameObject);
     }
     public virtual void Main()
     {
