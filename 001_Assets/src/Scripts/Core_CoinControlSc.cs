@@ -54,8 +54,7 @@ public class Core_CoinControlSc : MonoBehaviour
         BD = (Core_BoostDataSc)GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc));
         BP = (BirdPoolSc)GameObject.Find("BirdPool").GetComponent(typeof(BirdPoolSc));
         LC = (Core_LevelControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
-        var CO = new GameObject();
-        CoinDispenser = CO.transform;
+        CoinDispenser = new GameObject().transform;
         CoinDispenser.name = "MainBranch Coin Dispenser";
         RoadWith = ((Core_ControlsSc)GameObject.Find("GameControls").GetComponent(typeof(Core_ControlsSc))).ZWidth;
         InvokeRepeating("PlacePickUp",40,20);
@@ -95,20 +94,11 @@ public class Core_CoinControlSc : MonoBehaviour
 
     public virtual void ReturnAllCoins()
     {
-        UnityEngine.Transform child;
-        IEnumerator iterator = UnityRuntimeServices.GetEnumerator(this.transform);
-        while(iterator.MoveNext())
+        foreach(UnityEngine.Transform child in this.transform)
         {
-            object coerced = iterator.Current;
-            if((coerced is UnityEngine.Transform) == false)
-            {
-                coerced = Boo.Lang.Runtime.RuntimeServices.Coerce(coerced, typeof(UnityEngine.Transform));
-            }
-            child = ((UnityEngine.Transform)coerced);
             if(child.gameObject.active)
             {
                 this.ReturnCoin(((Core_CoinSc)child.GetComponent(typeof(Core_CoinSc))));
-                UnityRuntimeServices.Update(iterator, child);
             }
         }
         this.BP.ReturnAllBirds();
@@ -264,26 +254,26 @@ public class Core_CoinControlSc : MonoBehaviour
         {
             this.LC = (Core_LevelControlSc)GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
         }
-        MainTask get = null;
+        MainTask shardTask = null;
         if((this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[0].type == MainTask.Type.SoulShard))
         {
-            get = this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[0];
+            shardTask = this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[0];
         }
         else
         {
             if((this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[1].type == MainTask.Type.SoulShard))
             {
-                get = this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[1];
+                shardTask = this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[1];
             }
             else
             {
                 if((this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[2].type == MainTask.Type.SoulShard))
                 {
-                    get = this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[2];
+                    shardTask = this.LC.GetLevelData(this.LC.PlayerLevel + 1).LevelChallange.tasks[2];
                 }
             }
         }
-        if(((get != null) && (get.limmit > get.counter)))
+        if(((shardTask != null) && (shardTask.limmit > shardTask.counter)))
         {
             return true;
         }
@@ -295,16 +285,15 @@ public class Core_CoinControlSc : MonoBehaviour
         bool skipCoins = false;
         if(((this.PickUpPending && !this.PickUpM.gameObject.active) && TrgTile.TileInfo.PickUp))
         {
-            if(((TrgTile.TileInfo.PickUpMod == 0)))
+            if(((TrgTile.TileInfo.PickUpMod == PickUpMod.PickUpOnly)))
             {
                 skipCoins = true;
             }
             this.PickUpPending = false;
             this.PickUpM.transform.position = TrgTile.TileInfo.PickUpSpawn.position;
-            var get = ((TrgTile.TileInfo.PickUpSpawn.eulerAngles.y + 90));
-            var get2 = this.PickUpM.transform.eulerAngles;
-            get2.y = get;
-            this.PickUpM.transform.eulerAngles = get2;
+            var angles = this.PickUpM.transform.eulerAngles;
+            angles.y = TrgTile.TileInfo.PickUpSpawn.eulerAngles.y + 90;
+            this.PickUpM.transform.eulerAngles = angles;
             this.PickUpM.gameObject.SetActive(true);
         }
         else
@@ -313,14 +302,14 @@ public class Core_CoinControlSc : MonoBehaviour
             {
                 if(TrgTile.TileInfo.SoulShard || TrgTile.TileInfo.PickUp)
                 {
-                    var sh2 = this.FetchShard();
+                    var shard = this.FetchShard();
                     if(TrgTile.TileInfo.SoulShard)
                     {
-                        sh2.transform.position = TrgTile.TileInfo.SoulShardPos.position;
+                        shard.transform.position = TrgTile.TileInfo.SoulShardPos.position;
                     }
                     else
                     {
-                        sh2.transform.position = TrgTile.TileInfo.PickUpSpawn.position;
+                        shard.transform.position = TrgTile.TileInfo.PickUpSpawn.position;
                     }
                 }
             }
@@ -404,21 +393,18 @@ public class Core_CoinControlSc : MonoBehaviour
                         }
                         else
                         {
-                            var get5 = (((TrgRot.eulerAngles.y)));
-                            var set10 = (nextCoin.transform.eulerAngles);
-                            set10.y = get5;
-                            nextCoin.transform.eulerAngles = set10;
+                            var angles = nextCoin.transform.eulerAngles;
+                            angles.y = TrgRot.eulerAngles.y;
+                            nextCoin.transform.eulerAngles = angles;
                         }
-                        var sideOffset = new Vector3();
-                        sideOffset = nextCoin.transform.TransformPoint((-coinsMod * this.RoadWith), 0, 0);
+                        var sideOffset = nextCoin.transform.TransformPoint((-coinsMod * this.RoadWith), 0, 0);
                         nextCoin.transform.position = (nextCoin.transform.position + (nextCoin.transform.position - sideOffset));
                         nextCoin.MyLastPos = nextCoin.transform.position;
                         if(prevCoin)
                         {
-                            var get6 = (((prevCoin.MyMesh.localEulerAngles.y + this.CoinDispence_SpinDifference)));
-                            var set11 = (nextCoin.MyMesh.localEulerAngles);
-                            set11.y = get6;
-                            nextCoin.MyMesh.localEulerAngles = set11;
+                            var angles = nextCoin.MyMesh.localEulerAngles;
+                            angles.y = prevCoin.MyMesh.localEulerAngles.y + this.CoinDispence_SpinDifference;
+                            nextCoin.MyMesh.localEulerAngles = angles;
                         }
                         prevCoin = nextCoin;
                     }
@@ -470,14 +456,14 @@ public class Core_CoinControlSc : MonoBehaviour
                     {
                         this.CoinsForPlasement += 5;
                         this.LastMovment = -0.15f;
-                        var TrgCoinsR = TrgTile.TileInfo.CurrentRails_SubL;
+                        var TrgCoinsL = TrgTile.TileInfo.CurrentRails_SubL;
                         if(this.CoinsForPlasement > 0)
                         {
-                            this.CoinDispenser.position = TrgCoinsR[0];
+                            this.CoinDispenser.position = TrgCoinsL[0];
                             this.Path_Pos = 0;
-                            while((((this.CoinDispenser.position - TrgCoinsR[(TrgCoinsR.Length - 1)]).magnitude > this.CoinDispence_Distanse) && this.CoinsForPlasement > 0))
+                            while((((this.CoinDispenser.position - TrgCoinsL[(TrgCoinsL.Length - 1)]).magnitude > this.CoinDispence_Distanse) && this.CoinsForPlasement > 0))
                             {
-                                this.CoinDispenser.position = Spline.MoveOnPath(TrgCoinsR, this.CoinDispenser.position, ref this.Path_Pos, ref TrgRot, ((this.CoinDispence_Distanse - this.LastMovment) / Time.deltaTime), 100, EasingType.Sine, true, true);
+                                this.CoinDispenser.position = Spline.MoveOnPath(TrgCoinsL, this.CoinDispenser.position, ref this.Path_Pos, ref TrgRot, ((this.CoinDispence_Distanse - this.LastMovment) / Time.deltaTime), 100, EasingType.Sine, true, true);
                                 this.LastMovment = 0;
                                 var nextCoin2 = this.FetchCoin();
                                 this.CoinsForPlasement--;
@@ -488,24 +474,21 @@ public class Core_CoinControlSc : MonoBehaviour
                                 }
                                 else
                                 {
-                                    var get = (((TrgRot.eulerAngles.y)));
-                                    var set2 = (nextCoin2.transform.eulerAngles);
-                                    set2.y = get;
-                                    nextCoin2.transform.eulerAngles = set2;
+                                    var angles = nextCoin2.transform.eulerAngles;
+                                    angles.y = TrgRot.eulerAngles.y;
+                                    nextCoin2.transform.eulerAngles = angles;
                                 }
-                                var sideOffset2 = new Vector3();
-                                sideOffset2 = nextCoin2.transform.TransformPoint((-CoinXPosL * this.RoadWith), 0, 0);
+                                var sideOffset2 = nextCoin2.transform.TransformPoint((-CoinXPosL * this.RoadWith), 0, 0);
                                 nextCoin2.transform.position = (nextCoin2.transform.position + (nextCoin2.transform.position - sideOffset2));
                                 if(this.LastCoinL)
                                 {
-                                    var get2 = (((this.LastCoinL.MyMesh.localEulerAngles.y + this.CoinDispence_SpinDifference)));
-                                    var set3 = (nextCoin2.MyMesh.localEulerAngles);
-                                    set3.y = get2;
-                                    nextCoin2.MyMesh.localEulerAngles = set3;
+                                    var angles = nextCoin2.MyMesh.localEulerAngles;
+                                    angles.y = this.LastCoinL.MyMesh.localEulerAngles.y + this.CoinDispence_SpinDifference;
+                                    nextCoin2.MyMesh.localEulerAngles = angles;
                                 }
                                 this.LastCoinL = nextCoin2;
                             }
-                            this.LastMovment = (this.CoinDispenser.position - TrgCoinsR[(TrgCoinsR.Length - 1)]).magnitude;
+                            this.LastMovment = (this.CoinDispenser.position - TrgCoinsL[(TrgCoinsL.Length - 1)]).magnitude;
                         }
                     }
                     if(useBranchR)
@@ -530,20 +513,17 @@ public class Core_CoinControlSc : MonoBehaviour
                                 }
                                 else
                                 {
-                                    var get3 = (((TrgRot.eulerAngles.y)));
-                                    var set4 = (nextCoin3.transform.eulerAngles);
-                                    set4.y = get3;
-                                    nextCoin3.transform.eulerAngles = set4;
+                                    var angles = nextCoin3.transform.eulerAngles;
+                                    angles.y = TrgRot.eulerAngles.y;
+                                    nextCoin3.transform.eulerAngles = angles;
                                 }
-                                var sideOffset3 = new Vector3();
-                                sideOffset3 = nextCoin3.transform.TransformPoint((-CoinXPosR * this.RoadWith), 0, 0);
+                                var sideOffset3 = nextCoin3.transform.TransformPoint((-CoinXPosR * this.RoadWith), 0, 0);
                                 nextCoin3.transform.position = (nextCoin3.transform.position + (nextCoin3.transform.position - sideOffset3));
                                 if(this.LastCoinR)
                                 {
-                                    var get4 = (((this.LastCoinR.MyMesh.localEulerAngles.y + this.CoinDispence_SpinDifference)));
-                                    var set5 = (nextCoin3.MyMesh.localEulerAngles);
-                                    set5.y = get4;
-                                    nextCoin3.MyMesh.localEulerAngles = set5;
+                                    var angles = nextCoin3.MyMesh.localEulerAngles;
+                                    angles.y = this.LastCoinR.MyMesh.localEulerAngles.y + this.CoinDispence_SpinDifference;
+                                    nextCoin3.MyMesh.localEulerAngles = angles;
                                 }
                                 this.LastCoinR = nextCoin3;
                             }

@@ -211,9 +211,9 @@ public class Menu_LevelIndiSc : MonoBehaviour
         }
     }
     //----------
-    public void SwapBtnMat(bool t)
+    public void SwapBtnMat(bool secondSelected)
     {
-        if (t)
+        if (secondSelected)
         {
             Btns[0].transform.renderer.material = Mat1;
             Btns[1].transform.renderer.material = Mat2;
