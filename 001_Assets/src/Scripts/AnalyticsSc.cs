@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [Serializable]
@@ -21,13 +20,12 @@ public class AnalyticsSc : UnityEngine.MonoBehaviour
 
 	public virtual void ReportExperiment()
 	{
-		if (!(SwitchOff))
+		if (!SwitchOff)
 		{
 			UnitySplitForce.SFVariation e = UnitySplitForce.SFManager.Instance.getExperiment("Difficulty Experiment");
-			if ((!RuntimeServices.EqualityOperator(e, null)))
+			if (e != null)
 			{
-				int arg = 1;
-				e.trackQuantifiedGoal("Run Session", arg);
+				e.trackQuantifiedGoal("Run Session", 1);
 				e.endVariation();
 				UnityEngine.Debug.Log("Experement Reported.");
 			}
@@ -40,10 +38,10 @@ public class AnalyticsSc : UnityEngine.MonoBehaviour
 
 	public virtual void ReportGemExperiment()
 	{
-		if (!(SwitchOff))
+		if (!SwitchOff)
 		{
 			UnitySplitForce.SFVariation e = UnitySplitForce.SFManager.Instance.getExperiment("Difficulty Experiment");
-			if ((!RuntimeServices.EqualityOperator(e, null)))
+			if (e != null)
 			{
 				e.trackQuantifiedGoal("SpiritRun Bought", 1);
 				e.endVariation();

@@ -57,10 +57,10 @@ public class Core_SceneControlSc : MonoBehaviour
     SSP.gameObject.SetActive(true);
     GameCam = GameObject.Find("Main Camera");
     MenuCam = GameObject.Find("Menu Camera");
-    Transform transform1 = GameObject.Find("MenuControl").transform;
-    MB = (Menu_BackPlateConfigSc) transform1.GetComponent(typeof(Menu_BackPlateConfigSc));
-    MS = (Menu_StatMenuSc) transform1.GetComponent(typeof(Menu_StatMenuSc));
-    MM = (Menu_MainSc) transform1.GetComponent(typeof(Menu_MainSc));
+    Transform menuControl = GameObject.Find("MenuControl").transform;
+    MB = (Menu_BackPlateConfigSc) menuControl.GetComponent(typeof(Menu_BackPlateConfigSc));
+    MS = (Menu_StatMenuSc) menuControl.GetComponent(typeof(Menu_StatMenuSc));
+    MM = (Menu_MainSc) menuControl.GetComponent(typeof(Menu_MainSc));
     GameInfo.MainMenu = MM;
     Screen.sleepTimeout = -1;
     StartCoroutine(this.GameIni());
@@ -74,14 +74,14 @@ public class Core_SceneControlSc : MonoBehaviour
     GameInfo.ForceRoads = GameInfo.PlayerSc.Boost_InviRun;
     if (GameInfo.PlayerSc.RessRoads)
       resForceRoads = 1;
-    if ((double) resForceRoads > 0.0)
+    if (resForceRoads > 0)
     {
       if (LC.PlayerLevel == 1)
         resForceRoads = 0;
-      if ((double) resForceRoads > (double) GameInfo.ForceRoads)
+      if (resForceRoads > GameInfo.ForceRoads)
         GameInfo.ForceRoads = resForceRoads;
       resForceRoads = Mathf.Lerp(resForceRoads, 0.0f, Time.deltaTime);
-      if ((double) resForceRoads < 0.0099999997764825821)
+      if (resForceRoads < 0.01f)
         resForceRoads = 0;
     }
     UpdateFirceRoadMat();
@@ -93,9 +93,9 @@ public class Core_SceneControlSc : MonoBehaviour
 
   public virtual void UpdateFirceRoadMat()
   {
-    if ((double) GameInfo.ForceRoads <= 0.0)
+    if (GameInfo.ForceRoads <= 0)
       return;
-    if ((double) FRcolor.r == 0.0)
+    if (FRcolor.r == 0)
       FRcolor = ForceRoadMat.GetColor("_Color");
     FRcolor.a = Mathf.Clamp01(GameInfo.ForceRoads * 0.5f) * 0.5f;
     ForceRoadMat.SetColor("_Color", FRcolor);
@@ -118,8 +118,8 @@ public class Core_SceneControlSc : MonoBehaviour
     CR.LoadCharacter(PlayerPrefs.GetInt("lastCharacter"));
     ShaderWarmUpSc WarmUp = (ShaderWarmUpSc) GameObject.Find("ShaderWarmup").GetComponent(typeof(ShaderWarmUpSc));
     StartCoroutine(WarmUp.WarmUp());
-    for (; !((Object) WarmUp == (Object) null); )
-      yield return (object) null;
+    while (WarmUp != null)
+      yield return null;
     CSC.AnimateGameStart();
     SSP.Activate();
     if (PlayerPrefs.GetInt("InroDone") != 1)
@@ -132,7 +132,7 @@ public class Core_SceneControlSc : MonoBehaviour
       PlayerPrefs.SetInt("IntroSuperDone", 1);
       ((Menu_IntroControlSc) GameObject.Find("IntroSystem").GetComponent(typeof(Menu_IntroControlSc))).Clean();
     }
-    yield return (object) new WaitForSeconds(0.85f);
+    yield return new WaitForSeconds(0.85f);
     StartCoroutine(CSC.AnimateCharChangeIn());
   }
 
@@ -152,12 +152,12 @@ public class Core_SceneControlSc : MonoBehaviour
     GameInfo.SessionInProgress = true;
     GameInfo.PlayerT.position = transform.position;
     GameCam.camera.enabled = true;
-    yield return (object) new WaitForSeconds(1f);
+    yield return new WaitForSeconds(1f);
     PlayerPrefs.SetInt("GA_LevelRun", PlayerPrefs.GetInt("GA_LevelRun") + 1);
     ((AnalyticsSc) GameObject.Find("Analytics").GetComponent(typeof(AnalyticsSc))).ReportExperiment();
     StartCoroutine(CC.ActivateSession());
     CSC.ActivateSubRun();
-    yield return (object) null;
+    yield return null;
     GuiC.ActivateGameGui();
   }
 

@@ -65,8 +65,7 @@ public class Core_SesStatControlSc : MonoBehaviour
     Cur_Souls = IntEnc.IntEncZero;
     Cur_Gems = IntEnc.IntEncZero;
     startedObjectives = new float[3];
-    ChallengeCheckers.CheckerData checkerData = new ChallengeCheckers.CheckerData();
-    mChallangeData = checkerData;
+    mChallangeData = new ChallengeCheckers.CheckerData();
   }
 
   public virtual void Start()
@@ -78,24 +77,20 @@ public class Core_SesStatControlSc : MonoBehaviour
 
   public virtual void Update()
   {
-    if ((UnityEngine.Object) LC == (UnityEngine.Object) null)
+    if (LC == null)
       LC = (Core_LevelControlSc) GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
-    if ((UnityEngine.Object) CC == (UnityEngine.Object) null)
+    if (CC == null)
       CC = (Core_CharacterControllerSc) GameObject.Find("CharacterController").GetComponent(typeof(Core_CharacterControllerSc));
     ScoreSum = (IntEnc) Mathf.FloorToInt(ScoreMulti * (Distance.GetValue() * 0.5f + Souls.GetValue() * 5 + Bonus));
-    mChallangeData.score = (float) ScoreMulti * ((float) (0.5 * (double) DistanceFrame) + (float) (SoulFrame * 5) + (float) BonusFrame);
-    mChallangeData.distance = (float) DistanceFrame;
+    mChallangeData.score = ScoreMulti * (0.5f * DistanceFrame + SoulFrame * 5 + BonusFrame);
+    mChallangeData.distance = DistanceFrame;
     mChallangeData.collectSouls = SoulFrame;
     mChallangeData.collectPickUps = PickupsCollected;
     mChallangeData.gatherShards = PlayerPrefs.GetInt("Obj SoulShards");
     mChallangeData.isSlide = isSliding;
     mChallangeData.isTurn = isTurn;
     mChallangeData.isJump = isJumping;
-    ref ChallengeCheckers.CheckerData challengeData = ref mChallangeData;
-    bool isRunning = !isSliding;
-    if (isRunning)
-      isRunning = !isJumping;
-    challengeData.isRun = isRunning;
+    mChallangeData.isRun = !isSliding && !isJumping;
     mChallangeData.animalForm = !inForm ? -1 : ActiveCharacter;
     mChallangeData.characterType = ActiveCharacter;
     mChallangeData.location = CurrentBiome;
@@ -187,7 +182,7 @@ public class Core_SesStatControlSc : MonoBehaviour
 
   public virtual void GamePlayServiceProcess()
   {
-    if ((UnityEngine.Object) LC == (UnityEngine.Object) null)
+    if (LC == null)
       LC = (Core_LevelControlSc) GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
     if (LC.PlayerLevel == 2)
       ANReciver.ReportAchivement("ACHIEVEMENT_ID_LEVEL_2");
@@ -224,7 +219,7 @@ public class Core_SesStatControlSc : MonoBehaviour
     if (ANReciver.gameServiceSigned)
     {
       ANReciver.CommitScoreTo_ScoreBoard(ScoreSum.GetValue());
-      ANReciver.CommitDistanceTo_DistanceBoard(Mathf.FloorToInt((float) Distance.GetValue()));
+      ANReciver.CommitDistanceTo_DistanceBoard(Mathf.FloorToInt(Distance.GetValue()));
     }
     GamePlayServiceProcess();
     lastSession_Score = ScoreSum.GetValue();
@@ -238,7 +233,7 @@ public class Core_SesStatControlSc : MonoBehaviour
     PlayerPrefs.SetInt("Obj BoostSpent", 0);
     PlayerPrefs.SetInt("Obj SoulShards", 0);
     PlayerPrefs.SetInt("Obj Reached Magma", 0);
-    PlayerPrefs.SetFloat("Obj Form", (float) 0);
+    PlayerPrefs.SetFloat("Obj Form", 0);
     PlayerPrefs.SetInt("Obj MagmaRitual", 0);
     PlayerPrefs.SetInt("Obj RunWithBoughtCharacter", 0);
     PlayerPrefs.SetInt("Obj_1", 0);
@@ -249,7 +244,7 @@ public class Core_SesStatControlSc : MonoBehaviour
 
   public virtual void ClearSessionStats()
   {
-    if ((UnityEngine.Object) BD == (UnityEngine.Object) null)
+    if (BD == null)
       BD = (Core_BoostDataSc) GameObject.Find("BoostData").GetComponent(typeof(Core_BoostDataSc));
     ScoreMulti = BD.GetPickUpPower(5);
     ScoreSum = (IntEnc) 0;
@@ -269,9 +264,9 @@ public class Core_SesStatControlSc : MonoBehaviour
     ReachMountain = false;
     ReachLava = false;
     ReachSnow = false;
-    if ((UnityEngine.Object) OT == (UnityEngine.Object) null)
+    if (OT == null)
       OT = (Core_ObjectiveTrackerSc) GameObject.Find("ObjectivesTracker").GetComponent(typeof(Core_ObjectiveTrackerSc));
-    if (!((UnityEngine.Object) LC == (UnityEngine.Object) null))
+    if (LC != null)
       return;
     LC = (Core_LevelControlSc) GameObject.Find("SceneControl").GetComponent(typeof(Core_LevelControlSc));
   }

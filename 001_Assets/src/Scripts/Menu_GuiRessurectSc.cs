@@ -224,7 +224,7 @@ public partial class Menu_GuiRessurectSc : MonoBehaviour {
 	
 	// DECIDE FINAL TEXT STRING HEIGHT ON LENGTH
 	public virtual int GetLineCount( string  input ,  int lineLength ) {
-		var splitLine = input.Split(" "[0]);
+		var splitLine = input.Split(' ');
 		var actualLine = string.Empty;
 		var lineCount = 1;
 		
