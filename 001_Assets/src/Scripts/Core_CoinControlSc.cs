@@ -75,7 +75,7 @@ public class Core_CoinControlSc : MonoBehaviour
     {
         if((((!this.TC.TutorialActive && GameInfo.SessionInProgress) && !this.PickUpM.gameObject.active) && (UnityEngine.Random.Range(0, 10) > 3)))
         {
-            if((this.PickUpM.PrepereSpawn(UnityEngine.Random.Range(0, 5)) != false))
+            if(this.PickUpM.PrepereSpawn(UnityEngine.Random.Range(0, 5)))
             {
                 this.PickUpPending = true;
             }

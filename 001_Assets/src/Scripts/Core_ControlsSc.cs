@@ -61,7 +61,7 @@ public class Core_ControlsSc : MonoBehaviour
             this.JumpInput = Moga_Input.GetKeyDown(KeyCode.W);
             this.TurnRInput = Moga_Input.GetKeyDown(KeyCode.E);
             this.SlideInput = Moga_Input.GetKeyDown(KeyCode.S);
-            if((Moga_Input.GetKeyDown(KeyCode.Q) != false))
+            if(Moga_Input.GetKeyDown(KeyCode.Q))
             {
                 this.TurnLInput = true;
                 this.PowerTurn = true;
@@ -102,7 +102,7 @@ public class Core_ControlsSc : MonoBehaviour
                 var swipeInch = new Vector2((100 * (swipe.x / Screen.dpi)), (100 * (swipe.y / Screen.dpi)));
                 if((this.ActiveTouch.phase == TouchPhase.Moved && !this.TouchConsumed))
                 {
-                    if((Mathf.Abs(swipeInch.x) > 25 || !(Mathf.Abs(swipeInch.y) <= 16)) != false)
+                    if(Mathf.Abs(swipeInch.x) > 25 || !(Mathf.Abs(swipeInch.y) <= 16))
                     {
                         if(((TouchStartPos - this.ActiveTouch.position).sqrMagnitude > 120))
                         {
@@ -171,25 +171,25 @@ public class Core_ControlsSc : MonoBehaviour
             this.TurnRInput = false;
             this.SlideInput = false;
             this.TrgZPos = (-Moga_Input.GetAxis("LookHorizontal") * this.ZWidth);
-            if((this.JoystickSwitch && (Moga_Input.GetAxis("LookVertical") < -0.7f) != false))
+            if(this.JoystickSwitch && Moga_Input.GetAxis("LookVertical") < -0.7f)
             {
                 this.JumpInput = true;
                 this.JoystickSwitch = false;
             }
-            if((this.JoystickSwitch && (Moga_Input.GetAxis("LookVertical") > 0.7f) != false))
+            if(this.JoystickSwitch && Moga_Input.GetAxis("LookVertical") > 0.7f)
             {
                 this.SlideInput = true;
                 this.JoystickSwitch = false;
             }
-            if((this.JoystickSwitch == false && (Mathf.Abs(Moga_Input.GetAxis("LookVertical")) < 0.25f) != false))
+            if(!this.JoystickSwitch && Mathf.Abs(Moga_Input.GetAxis("LookVertical")) < 0.25f)
             {
                 this.JoystickSwitch = true;
             }
-            if(((Moga_Input.GetKeyDown(KeyCode.JoystickButton1) || Moga_Input.GetKeyDown(KeyCode.JoystickButton2) != false)))
+            if(Moga_Input.GetKeyDown(KeyCode.JoystickButton1) || Moga_Input.GetKeyDown(KeyCode.JoystickButton2))
             {
                 this.TurnLInput = true;
             }
-            if(((Moga_Input.GetKeyDown(KeyCode.JoystickButton3) || Moga_Input.GetKeyDown(KeyCode.JoystickButton4) != false)))
+            if(Moga_Input.GetKeyDown(KeyCode.JoystickButton3) || Moga_Input.GetKeyDown(KeyCode.JoystickButton4))
             {
                 this.TurnRInput = true;
             }
