@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class Menu_SubMenuSc : UnityEngine.MonoBehaviour
@@ -340,7 +338,7 @@ public class Menu_SubMenuSc : UnityEngine.MonoBehaviour
 				transform.localPosition = localPosition;
 				((UnityEngine.TextMesh)transform.FindChild("BoostName").GetComponent(typeof(UnityEngine.TextMesh))).text = ActiveInApparray[i].Description;
 				((UnityEngine.TextMesh)transform.FindChild("BoostDiscription").GetComponent(typeof(UnityEngine.TextMesh))).text = ActiveInApparray[i].SubDescription;
-				UnityEngine.Texture texture = (UnityEngine.Texture)UnityEngine.Resources.Load(RuntimeServices.op_Addition("Menu/InnAppIcons/", ActiveInApparray[i].DisplayTexture));
+				UnityEngine.Texture texture = (UnityEngine.Texture)UnityEngine.Resources.Load("Menu/InnAppIcons/" + ActiveInApparray[i].DisplayTexture);
 				if (texture != null)
 				{
 					transform.FindChild("BoostPlate").renderer.material.SetTexture("_MainTex", texture);
@@ -389,7 +387,7 @@ public class Menu_SubMenuSc : UnityEngine.MonoBehaviour
 				transform.localPosition = localPosition;
 				((UnityEngine.TextMesh)transform.FindChild("BoostName").GetComponent(typeof(UnityEngine.TextMesh))).text = ActiveBoostarray[i].Name;
 				((UnityEngine.TextMesh)transform.FindChild("BoostDiscription").GetComponent(typeof(UnityEngine.TextMesh))).text = ActiveBoostarray[i].Discrition;
-				UnityEngine.Texture texture = (UnityEngine.Texture)UnityEngine.Resources.Load(RuntimeServices.op_Addition("Menu/BoostIcons/", ActiveBoostarray[i].BoostTexture));
+				UnityEngine.Texture texture = (UnityEngine.Texture)UnityEngine.Resources.Load("Menu/BoostIcons/" + ActiveBoostarray[i].BoostTexture);
 				if (texture != null) transform.FindChild("BoostPlate").renderer.material.SetTexture("_MainTex", texture);
 				else transform.FindChild("BoostPlate").renderer.material.SetTexture("_MainTex", null);
 				if (!ActiveBoostarray[i].GemPrice) ((UnityEngine.TextMesh)transform.FindChild("BoostCost").GetComponent(typeof(UnityEngine.TextMesh))).text = ActiveBoostarray[i].Price.ToString();
