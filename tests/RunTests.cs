@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The run: coin levels by soul-value level and distance.
+// The run: coin levels by soul-value level and distance; the armed pick-up.
 public class RunTests
 {
     static Core_CoinControlSc Coins(int soulLevel, float distance)
@@ -40,5 +40,21 @@ public class RunTests
         Core_CoinControlSc c = Coins(soulLevel, distance);
         Assert.Equal(first, c.GetCoinLevel());
         Assert.Equal(second, c.GetCoinLevel());
+    }
+
+    // A pick-up armed but not yet placed keeps its type when the next draw is "none".
+    [Fact]
+    public void ArmedPickUpKeepsItsTypeWhenTheNextDrawIsNone()
+    {
+        Scene.Build("keyboard", () => { PlayerPrefs.SetInt("InroDone", 1); PlayerPrefs.SetInt("KarnelSd", 1); });
+        Play.Do("wait 2", "tap StartBtn", "wait 1.5");
+        Core_PickUpMasterSc p = Play.Get<Core_CoinControlSc>("CoinControl").PickUpM;
+        Assert.True(p.PrepereSpawn((int)PickUpType.Shield));
+        Assert.False(p.PrepereSpawn((int)PickUpType.None));
+        p.transform.position = GameInfo.PlayerT.position;
+        p.gameObject.SetActive(true);
+        Play.Do("wait 0.033");
+        Assert.True(GameInfo.PlayerSc.Boost_Shield > 0);
+        Assert.Empty(EngineHost.Exceptions);
     }
 }

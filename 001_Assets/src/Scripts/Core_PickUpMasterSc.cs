@@ -10,8 +10,9 @@ public class Core_PickUpMasterSc : MonoBehaviour
 
     public bool PrepereSpawn(int idx)
     {
+        if ((PickUpType)idx == PickUpType.None) return false;
         Type = (PickUpType)idx;
-        return Type != PickUpType.None;
+        return true;
     }
 
     void Update()
