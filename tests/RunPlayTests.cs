@@ -12,7 +12,7 @@ public class RunPlayTests
     static MainTask Task(int i) { return Play.Get<Core_ObjectiveTrackerSc>("ObjectivesTracker").GetCurrentObjective(i); }
 
     // A later launch (what earlier launches saved: `level`, `gems`, `more`), then the run started.
-    static void Start(int level, int gems, Action more = null, string input = "keyboard")
+    internal static void Start(int level, int gems, Action more = null, string input = "keyboard")
     {
         Scene.Build(input, () =>
         {

@@ -46,8 +46,7 @@ public class RunTests
     [Fact]
     public void ArmedPickUpKeepsItsTypeWhenTheNextDrawIsNone()
     {
-        Scene.Build("keyboard", () => { PlayerPrefs.SetInt("InroDone", 1); PlayerPrefs.SetInt("KarnelSd", 1); });
-        Play.Do("wait 2", "tap StartBtn", "wait 1.5");
+        RunPlayTests.Start(2, 0);
         Core_PickUpMasterSc p = Play.Get<Core_CoinControlSc>("CoinControl").PickUpM;
         Assert.True(p.PrepereSpawn((int)PickUpType.Shield));
         Assert.False(p.PrepereSpawn((int)PickUpType.None));
